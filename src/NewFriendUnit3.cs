@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class NewFriendUnit3 : MonoBehaviour {
+	#region public
+	public GameObject Img;
+	public UILabel LevelLB;
+	public UILabel NameLB;
+	public UILabel LoginTimeLB;
+	public GameObject FPointBtn;
+	public GameObject FPRemainTimeBG;
+	public UILabel FPointRemainTimeLB;
+	#endregion
+	#region private
+	private GMNewFriend GMNewFriend;
+	private string _friendID;
+	private string _friendImgName;
+	#endregion
+	// tag for debugging
+	protected string _thisTag = "NewFriendUnit3 ";
+
+	void Awake () {
+		GMNewFriend = GameObject.FindGameObjectWithTag("GM").GetComponent<GMNewFriend>();
+	}
+	// ItemList를 등록해주는 부분
+	public void ItemSetting(string _tempFriendID, int _tempFriendCharID, string _tempFriendLevel, string _temFriendName, string _tempLoginTime, string _tempCanFPoint = "y", string _tempRemainTime = "0"){
+		_friendID = _tempFriendID;
+		// An ID outside 1 to 3 keeps the previous sprite name, or null on the first call.
+		switch((int)_tempFriendCharID){
+		case 1:
+			_friendImgName = "Play_Char_01";
+			break;
+		case 2:
+			_friendImgName = "Play_Char_02";
+			break;
+		case 3:
+			_friendImgName = "Play_Char_03";
+			break;
+		}
+		Img.GetComponent<UISprite>().spriteName = _friendImgName;
+		LevelLB.text = "Lv. " + _tempFriendLevel;
+		NameLB.text = _temFriendName;
+		LoginTimeLB.text = _tempLoginTime;
+		// Only an exact "n" hides the point button and shows the remaining time. Any other value,
+		// including the default "y", shows the button.
+		if (_tempCanFPoint == "n"){
+			FPointBtn.SetActive(false);
+			FPointRemainTimeLB.text = _tempRemainTime;
+			FPRemainTimeBG.SetActive(true);
+		} else {
+			FPRemainTimeBG.SetActive(false);
+			FPointBtn.SetActive(true);
+		}
+	}
+}

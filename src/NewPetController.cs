@@ -1,0 +1,188 @@
+using UnityEngine;
+using System.Collections;
+using GameDataEditor;
+using System.Collections.Generic;
+
+/// <summary>
+/// Pet controller for home and stage scenes: movement, facing, animation triggers, death and sounds
+/// for the object tagged "Pet".
+/// </summary>
+public class NewPetController : NewBaseCharacterController
+{
+    //======================================== SYSTEM
+    [System.NonSerialized]
+    public float groundY;
+
+    // 캐릭터 동작 조작
+    private EffectManager_old effectManager;
+
+    // 동작 관련
+    private volatile bool atkInputEnabled;
+    private volatile bool atkInputNow;
+
+    private float groundFriction;
+    [Range(0.1f, 100f)]
+    public float initSpeed = 12;
+    private bool breakEnabled = true;
+
+    /// <summary>
+    /// Must match full state paths in the Animator's base layer, or the fullPathHash checks below
+    /// never match.
+    /// </summary>
+    public static readonly int ANISTS_Idle = Animator.StringToHash("Base Layer.Pet_Idle");
+    public static readonly int ANISTS_Run = Animator.StringToHash("Base Layer.Pet_Run");
+    public static readonly int ANISTS_Dead = Animator.StringToHash("Base Layer.Pet_Dead");
+    // 공격
+    public static readonly int ANISTS_N_ATK = Animator.StringToHash("Base Layer.Pet_ATK_A");
+
+    public static GameObject GetPetGameObject()
+    {
+        return GameObject.FindGameObjectWithTag("Pet");
+    }
+
+    public static Transform GetPetTranform()
+    {
+        return GameObject.FindGameObjectWithTag("Pet").transform;
+    }
+    public static NewPetController GetPetController()
+    {
+        return GameObject.FindGameObjectWithTag("Pet").GetComponent<NewPetController>();
+    }
+
+    public static Animator GetPetAnimator()
+    {
+        return GameObject.FindGameObjectWithTag("Pet").GetComponent<Animator>();
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    protected override void Start()
+    {
+        effectManager = FindObjectOfType<EffectManager_old>();
+    }
+
+    protected override void FixedUpdateCharacter()
+    {
+        AnimatorStateInfo _aniSts = animator.GetCurrentAnimatorStateInfo(0);
+
+        // Attack and dead states pin horizontal speed to zero; otherwise facing follows dir and
+        // friction applies while braking is on.
+        if (_aniSts.fullPathHash == ANISTS_N_ATK || _aniSts.fullPathHash == ANISTS_Dead)
+        {
+            speedVx = 0;
+        }
+        else
+        {
+            transform.localScale = new Vector3(basScaleX * dir, transform.localScale.y, transform.localScale.z);
+            if (breakEnabled)
+            {
+                speedVx = speedVx * groundFriction;
+            }
+        }
+    }
+
+    public void EnebleAttackInput()
+    {
+        atkInputEnabled = true;
+    }
+
+    public void SetNextAttack(string name)
+    {
+        if (atkInputNow)
+        {
+            atkInputNow = false;
+            animator.Play(name);
+        }
+    }
+
+    //======================================== 이동관련
+    public override void ActionMove(float n)
+    {
+        // An inactive controller ignores move requests and keeps its current speed and trigger.
+        if (activeSts == false) { return; }
+        float preDir = dir;
+        breakEnabled = false;
+        // Magnitude is capped at 1. Example: n = 2 with initSpeed 12 gives nn 1 and speedVx 12.
+        float nn = Mathf.Clamp(Mathf.Abs(n), -1, 1);		// 0 ~ 1
+
+        if (n != 0)
+        {
+            // 방향
+            dir = Mathf.Sign(n);
+            speedVx = initSpeed * nn * dir;
+            animator.SetTrigger("Run");
+        }
+        else
+        {
+            // Stopping keeps the last dir and lets friction slow the pet.
+            breakEnabled = true;
+            animator.SetTrigger("Idle");
+        }
+
+        // A change of direction turns braking back on.
+        if (preDir != dir)
+        {
+            breakEnabled = true;
+        }
+    }
+
+    public void ActionJump()
+    {
+        animator.SetTrigger("Jump");
+    }
+
+    public void ActionATC()
+    {
+        animator.SetTrigger("Action");
+    }
+
+    public void ActionJumpAfter()
+    {
+        jumped = false;
+    }
+
+    //======================================== 공격관련
+    public void ActionAttack()
+    {
+        animator.SetTrigger("Attack_A");
+    }
+
+    private IEnumerator EffectExcute(int _index)
+    {
+        // Only index 0 plays an effect; other indexes do nothing.
+        switch (_index)
+        {
+            case 0: effectManager.EffectSelect(_index, gameObject); break;
+        }
+        yield return 0;
+    }
+
+    //======================================== 애니메이션 이벤트 관련
+    public override void Dead(bool gameOver)
+    {
+        AnimatorStateInfo _aniSts = animator.GetCurrentAnimatorStateInfo(0);
+        // Avoids retriggering death once the pet is inactive and in the dead state.
+        if (activeSts == false && _aniSts.fullPathHash == ANISTS_Dead)
+        {
+            return;
+        }
+        animator.SetTrigger("Dead");
+    }
+
+    //======================================== SOUND ACTION
+    public void FetActionSound(int _actionIndex)
+    {
+        // 0 jump, 1 attack, 2 dead, 3 hit, 4 footstep; other indexes play nothing.
+        switch (_actionIndex)
+        {
+            case 0: PeltaTixSound.instance.CSE_CA_JUMP.Play(); break;
+            case 1: PeltaTixSound.instance.CSE_CA_ATK_N.Play(); break;
+            case 2: PeltaTixSound.instance.CSE_CA_DEAD.Play(); break;
+            case 3: PeltaTixSound.instance.CSE_CA_HIT.Play(); break;
+            case 4: PeltaTixSound.instance.CSE_CA_FOOT.Play(); break;
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Spawns each attack's effect at the character, mirrored by the sign of transform.localScale.x,
+/// and parents it under the stage's weapon container.
+/// </summary>
+public class NewPlayerSkill_02_07 : MonoBehaviour {
+	
+	public GameObject[] fireObjectList;
+	
+	NewStageGM newStageGM;
+	
+	// Use this for initialization
+	void Start () {
+		
+		// Needs an object tagged GameController carrying NewStageGM; every spawn method reads
+		// WeaponLocation from it.
+		newStageGM = GameObject.FindGameObjectWithTag ("GameController").GetComponent<NewStageGM>();
+	}
+	
+	public void ActionFire()
+	{
+		Transform point = transform.Find("AttackPoint");
+		
+		GameObject go = Instantiate(fireObjectList[0], point.position, Quaternion.identity) as GameObject;
+		go.transform.parent = newStageGM.WeaponLocation;
+		
+		// Copying the character's x scale flips the shot to face the same way; a negative x
+		// mirrors it to the left.
+		go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+		go.GetComponent<NewFireBullet>().ownwer = transform;
+	}
+	
+	public void ActionFire1()
+	{
+		Transform point = transform.Find("AttackPoint");
+		
+		GameObject go = Instantiate(fireObjectList[1], point.position, Quaternion.identity) as GameObject;
+		go.transform.parent = newStageGM.WeaponLocation;
+		
+		go.transform.localScale = new Vector3(transform.localScale.x, 0.5f, 1);
+		go.GetComponent<NewFireBullet>().ownwer = transform;
+	}
+	
+	public void ActionFire2()
+	{
+		Vector3 _goPos;
+		// The start position is copied once, so the three strikes stay anchored where the skill
+		// began.
+		_goPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		
+		StartCoroutine(ActionFireStart(_goPos));
+		
+	}
+	
+	IEnumerator ActionFireStart(Vector3 _goPos)
+	{
+		int _i = 0;
+		
+		while(_i < 3)
+		{
+			if(transform.localScale.x > 0)
+			{
+				// Strikes land 4, 8 and 12 units ahead and 2.8 units up, half a second apart, with
+				// facing read again each step.
+				StartCoroutine(ActionFireCon(_goPos + new Vector3(4 * (_i + 1), 2.8f, 0)));
+			}
+			
+			else
+			{
+				StartCoroutine(ActionFireCon(_goPos + new Vector3(-4 * (_i + 1), 2.8f, 0)));
+			}
+			
+			
+			yield return new WaitForSeconds(0.5f);
+			
+			_i++;
+		}
+		
+	}
+	
+	
+	IEnumerator ActionFireCon(Vector3 _goPos)
+	{
+		GameObject go = Instantiate(fireObjectList[2], _goPos, Quaternion.identity) as GameObject;
+		go.transform.parent = newStageGM.WeaponLocation;
+		
+		go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+		
+		yield return 0;
+	}
+	
+	
+	public void ActionFire3()
+	{
+		Transform _goPos = transform.Find("AttackPoint3");
+		
+		StartCoroutine(ActionFireStart2(_goPos));
+	}
+	
+	IEnumerator ActionFireStart2(Transform _goPos)
+	{
+		int _i = 0;
+		
+		while(_i < 3)
+		{
+			if(transform.localScale.x > 0)
+			{
+				// Facing right spaces the waves 0, 5 and 10 units apart; facing left uses 0, -4
+				// and -8.
+				StartCoroutine(ActionFireCon2(_goPos.position + new Vector3(5 * _i, 0, 0)));
+			}
+			
+			else
+			{
+				StartCoroutine(ActionFireCon2(_goPos.position + new Vector3(-4 * _i, 0, 0)));
+			}
+			
+			yield return new WaitForSeconds(0.5f);
+			
+			_i++;
+		}
+	}
+	
+	IEnumerator ActionFireCon2(Vector3 _goPosVect)
+	{
+		GameObject go = Instantiate(fireObjectList[3], _goPosVect, Quaternion.identity) as GameObject;
+		go.transform.parent = newStageGM.WeaponLocation;
+		
+		go.transform.localScale = new Vector3(transform.localScale.x * -5, 10, 1);
+		
+		yield return 0;
+	}
+
+	public void ActionFire4()
+	{
+		// Needs a child named AttackPoint4; the special here gets no owner and no particle
+		// rotation.
+		Transform point = transform.Find("AttackPoint4");
+		GameObject go = Instantiate(fireObjectList[4], point.position, Quaternion.identity) as GameObject;
+		go.transform.parent = newStageGM.WeaponLocation;
+		go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+	}
+
+	IEnumerator TimeDelay()
+	{
+		// Halves game speed; WaitForSeconds runs on scaled time, so the slow-down lasts about two
+		// real seconds.
+		Time.timeScale = 0.5f;
+		yield return new WaitForSeconds(1.0f);
+		Time.timeScale = 1.0f;
+	}
+
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Slots 0 to 4 of fireObjectList are each read by one action, so all five must be set. The sign of
+/// localScale.x gives facing.
+/// </summary>
+public class NewPlayerSkill_02_07_Book : MonoBehaviour
+{
+
+	public GameObject[] fireObjectList;
+
+	public void ActionFire()
+    {
+        Transform attackpoint = this.transform.Find("AttackPoint");
+        GameObject go = Instantiate(fireObjectList[0], attackpoint.position, Quaternion.identity) as GameObject;
+        go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+        go.GetComponent<NewFireBullet_Book>().ownwer = transform;
+      
+    }
+
+    public void ActionFire1()
+    {
+        Transform attackpoint = this.transform.Find("AttackPoint");
+        GameObject go = Instantiate(fireObjectList[1], attackpoint.position, Quaternion.identity) as GameObject;
+        go.transform.localScale = new Vector3(transform.localScale.x, 0.5f, 1);
+        go.GetComponent<NewFireBullet_Book>().ownwer = transform;
+    
+    }
+
+    public void ActionFire2()
+    {
+        // Captured once, so later waves stay where the player stood at the cast.
+        Vector3 goPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        StartCoroutine(ActionFireStart(goPos));      
+    }
+
+    IEnumerator ActionFireStart(Vector3 _goPos)
+    {
+        for (int _i = 0; _i < 3; _i++)
+        {
+            // Facing is reread every wave. Facing right puts waves 4, 8 and 12 units ahead and 2.8
+            // up, half a second apart.
+            if (transform.localScale.x > 0)
+                StartCoroutine(ActionFireCon(_goPos + new Vector3(4f * (_i + 1), 2.8f, 0)));
+            else
+                StartCoroutine(ActionFireCon(_goPos + new Vector3(-4f * (_i + 1), 2.8f, 0)));
+            yield return new WaitForSeconds(.5f);
+        }
+    }
+
+
+
+    IEnumerator ActionFireCon(Vector3 _goPos)
+    {
+        GameObject go = Instantiate(fireObjectList[2], _goPos, Quaternion.identity) as GameObject;
+        go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+        yield return 0;
+    }
+
+    public void ActionFire3()
+    {
+        Transform transf = this.transform.Find("AttackPoint3");
+        StartCoroutine(ActionFireStart2(transf));
+    }
+
+    IEnumerator ActionFireStart2(Transform _goPos)
+    {
+        for (int _i = 0; _i < 3; _i++)
+        {
+            // AttackPoint3 is read each wave, so spawns follow it. Offsets are 0, 5, 10 facing
+            // right but 0, -4, -8 facing left.
+            if (transform.localScale.x > 0)
+                StartCoroutine(ActionFireCon2(_goPos.position + new Vector3(5f * _i, 0,0)));
+            else
+                StartCoroutine(ActionFireCon2(_goPos.position + new Vector3(-4f * _i, 0, 0)));
+            yield return new WaitForSeconds(.5f);
+        }
+    }
+
+
+
+    IEnumerator ActionFireCon2(Vector3 _goPosVect)
+    {
+        GameObject go = Instantiate(fireObjectList[3], _goPosVect, Quaternion.identity) as GameObject;
+        // A facing x of 1 gives -5, so this effect is mirrored against facing and five times wide.
+        go.transform.localScale = new Vector3(transform.localScale.x * -5, 10, 1);
+        yield return 0;
+    }
+    
+    public void ActionFire4()
+    {
+        Transform transf = this.transform.Find("AttackPoint4");
+        GameObject go = Instantiate(fireObjectList[4], transf.position, Quaternion.identity) as GameObject;
+        go.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
+    }
+
+    IEnumerator TimeDelay()
+    {
+        // WaitForSeconds uses scaled time, so at 0.5 the slowdown lasts two real seconds.
+        Time.timeScale = 0.5f;
+        yield return new WaitForSeconds(1f);
+        Time.timeScale =1f;
+    }
+}
