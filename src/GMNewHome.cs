@@ -7,6 +7,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GMNewHome : MonoBehaviour 
 {
+    public static class PlayerKind { public const int CA = 1, CM = 2, CK = 3; } // 궁수, 법사, 기사
     public static ObscuredInt _selectedPlayerKind = 0;  // 선택된 캐릭터 종류
     public static ObscuredInt _selectedPlayerWeapon = 1; // 캐릭터 기본 무기
     public static ObscuredString _googleID; // Google ID

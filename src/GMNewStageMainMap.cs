@@ -18,6 +18,7 @@ public class GMNewStageMainMap : MonoBehaviour
 	/// Read by the stage select scene as the char_id sent to the server and to pick the title;
 	/// Awake resets it to 0 each time this map loads.
 	/// </summary>
+	public static class StageKind { public const int NON = 0, CA = 1, CM = 2, CK = 3; }
 	public static ObscuredInt _psiStageKind;						// 0: 전사, 1: 궁수, 2: 마법사, 3: 기사, 4:무제한스테이지
 
 	private Ray ray;

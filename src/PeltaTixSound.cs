@@ -722,7 +722,7 @@ public class PeltaTixSound : MonoBehaviour
         MSE_EB23_ATK_N = JMDSM.LoadResourcesSound("MSE", "MSE_EB23_ATK_N");
         MSE_EB23_ATK_S1 = JMDSM.LoadResourcesSound("MSE", "MSE_EB23_ATK_S1");
         MSE_EB23_ATK_S2 = JMDSM.LoadResourcesSound("MSE", "MSE_EB23_ATK_S2");
-        MSE_EB24_HIT = JMDSM.LoadResourcesSound("MSE", "MSE_EB243_HIT");
+        MSE_EB24_HIT = JMDSM.LoadResourcesSound("MSE", "MSE_EB24_HIT");
         MSE_EB24_DEAD = JMDSM.LoadResourcesSound("MSE", "MSE_EB24_DEAD");
         MSE_EB24_ATK_N = JMDSM.LoadResourcesSound("MSE", "MSE_EB24_ATK_N");
         MSE_EB24_ATK_S1 = JMDSM.LoadResourcesSound("MSE", "MSE_EB24_ATK_S1");
@@ -862,7 +862,7 @@ public class PeltaTixSound : MonoBehaviour
                 else if (sceneName == "01_NewHomeScene" || sceneName == "04_NewGameGuide"
                     || sceneName == "10_NewInventory" || sceneName == "20_NewBook" || sceneName == "24_NewBookSkill"
                     || sceneName == "30_NewPost" || sceneName == "40_NewStore"
-                    || sceneName == "50_NewFriend" || sceneName == "60_NewResults" || sceneName == "70_NewNews"
+                    || sceneName == "50_NewFriend" || sceneName == "60_NewResults" || sceneName == "01_NewNoticeScene"
                     || sceneName == "80_NewSetting" || sceneName == "85_NewAttend" || sceneName == "90_NewHonor" || sceneName == "95_NewPet"
                     || sceneName == "100_StoryStageSelect"
                     || sceneName == "101_ItemSelect" || sceneName == "102_StoryStage01_01" || sceneName == "102_StoryStage02_01" || sceneName == "102_StoryStage03_01"

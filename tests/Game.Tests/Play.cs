@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the game from its start as the player does, against the server stand-in with the default replies
+// overlaid by the test's own, and captures what the player prints.
+public sealed class Play : IDisposable
+{
+    readonly string _folder = Directory.CreateTempSubdirectory("game-test-").FullName;
+    readonly StringWriter _out = new StringWriter();
+    readonly TextWriter _console = Console.Out;
+
+    public Play(Dictionary<string, string> replies = null)
+    {
+        string repliesFolder = Path.Combine(_folder, "replies");
+        Directory.CreateDirectory(repliesFolder);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "stubs", "GameServer", "replies")))
+            File.Copy(file, Path.Combine(repliesFolder, Path.GetFileName(file)));
+        foreach (var reply in replies ?? new Dictionary<string, string>())
+            File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
+        Console.SetOut(_out);
+        Engine.PlayerPrefsPath = Path.Combine(_folder, "prefs.txt");
+        Player.Start(null, repliesFolder);
+    }
+
+    // Runs the commands, one a line; returns what was printed while they ran.
+    public string Run(params string[] commands)
+    {
+        int start = _out.GetStringBuilder().Length;
+        foreach (string command in commands) Player.Execute(command);
+        return _out.ToString().Substring(start);
+    }
+
+    public string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+    public static GameObject Object(string name) => Engine.Objects.FirstOrDefault(o => o != null && o.name == name);
+
+    public static string Label(string name) => Object(name).GetComponent<UILabel>().text;
+
+    public static bool Shown(string name) => Object(name).activeInHierarchy;
+
+    public void Dispose()
+    {
+        Player.Stop();
+        Console.SetOut(_console);
+        Directory.Delete(_folder, true);
+    }
+}
