@@ -1,12 +1,14 @@
 // Stand-in for ACTk's ObscuredString: a string whose chars are kept XOR-masked with a per-instance key.
 using System;
+using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
+    [Serializable]
     public sealed class ObscuredString : IEquatable<ObscuredString>
     {
-        readonly char key;
-        readonly char[] hidden;
+        [SerializeField] char key;
+        [SerializeField] char[] hidden;
 
         ObscuredString(string value)
         {

@@ -6,7 +6,6 @@ public static class NGUITools
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab);
-        go.name = prefab.name;
         if (parent != null)
         {
             Transform t = go.transform;

@@ -158,7 +158,7 @@ public static class Player
     public static string Show()
     {
         var text = new System.Text.StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
-        foreach (GameObject root in Live().Where(o => o.transform.parent == null)) Show(root.transform, 1, text);
+        foreach (GameObject root in Live().Where(o => o.transform.parent == null && !o.dontDestroy)) Show(root.transform, 1, text);
         return text.ToString();
     }
 

@@ -59,7 +59,7 @@ namespace UnityEngine
                 var r = m.Invoke(c, n == 0 ? null : new[] { arg });
                 if (r is IEnumerator ie && c is MonoBehaviour mb) StartCoroutine(mb, ie);
             }
-            catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
+            catch (Exception e) { LogException(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
         }
         internal static void LogException(Exception e) => Console.Error.WriteLine(e.ToString());
 
@@ -186,12 +186,12 @@ namespace UnityEngine
             {
                 foreach (var ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
                 foreach (var c in g.components.ToArray()) DestroyComponent(c);
+                g.transform._parent?.children.RemoveAll(t => ReferenceEquals(t, g.transform));
+                all.RemoveAll(x => ReferenceEquals(x, g));
                 g.destroyed = true;
-                g.transform._parent?.children.Remove(g.transform);
-                all.Remove(g);
             }
             else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted.");
-            else if (o is Component c) { DestroyComponent(c); c.go.components.Remove(c); }
+            else if (o is Component c) { DestroyComponent(c); c.go.components.RemoveAll(x => ReferenceEquals(x, c)); }
             else o.destroyed = true;
         }
         static void DestroyComponent(Component c)
@@ -346,7 +346,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var g in Live().ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            foreach (var g in all.ToArray()) if (g.transform._parent == null) DestroyNow(g);
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();
