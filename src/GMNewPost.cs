@@ -830,10 +830,10 @@ public class GMNewPost : MonoBehaviour {
 			yield return Chest_Item.GetComponent<FCMain>().IsClosed();
 			break;
 		case 2:
-			yield return Chest_Item.GetComponent<FCMain>().IsClosed();
+			yield return Chest_NMaterial.GetComponent<FCMain>().IsClosed();
 			break;
 		case 3:
-			yield return Chest_Item.GetComponent<FCMain>().IsClosed();
+			yield return Chest_SMaterial.GetComponent<FCMain>().IsClosed();
 			break;
 		default:
 			yield return 0;

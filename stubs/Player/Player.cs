@@ -103,16 +103,17 @@ public static class Player
         if (owner != null && rest.Length > 0)
         {
             var own = owner.GetComponentsInChildren<MonoBehaviour>().Where(s => s != null);
-            if (Find(own, rest[0], rest.Length - 1, out target)) { Call(target.Item1, target.Item2, rest.Skip(1).ToArray()); return; }
+            if (Find(own, rest[0], rest.Length - 1, out target, BindingFlags.NonPublic)) { Call(target.Item1, target.Item2, rest.Skip(1).ToArray()); return; }
         }
         throw new ArgumentException("nothing to tap: " + string.Join(" ", words));
     }
 
-    static bool Find(IEnumerable<MonoBehaviour> scripts, string method, int args, out (MonoBehaviour, MethodInfo) found)
+    // A row's button (tap NAME METHOD) gets NGUI's message, which reaches a private OnClick too.
+    static bool Find(IEnumerable<MonoBehaviour> scripts, string method, int args, out (MonoBehaviour, MethodInfo) found, BindingFlags more = 0)
     {
         foreach (MonoBehaviour script in scripts)
         {
-            MethodInfo info = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            MethodInfo info = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | more)
                 .Where(m => m.Name == method && m.GetParameters().Length <= args)
                 .OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
             if (info != null) { found = (script, info); return true; }

@@ -89,7 +89,7 @@ public static class SceneTable
         foreach (Component component in added) Fill(component, def, asset, depth);
         if (def != null && Has(def, "set"))
             foreach (string member in def["set"].Keys) Set(go, member, def["set"][member]);
-        go.SetActive(active);
+        go.SetActive(def != null && Has(def, "active") ? (bool)def["active"] : active); // "active": false: off as the scene starts
         return go;
     }
 
@@ -100,7 +100,7 @@ public static class SceneTable
         JsonData fields = def != null && Has(def, "fields") ? def["fields"] : null;
         foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
-            if (field.IsNotSerialized || field.IsDefined(typeof(HideInInspector), false)) continue;
+            if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(HideInInspector), false)) continue;
             if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
             JsonData spec = fields != null && Has(fields, field.Name) ? fields[field.Name] : null;
             Type type = field.FieldType;
@@ -112,20 +112,20 @@ public static class SceneTable
                 for (int i = 0; i < count; i++)
                 {
                     JsonData element = spec != null && Has(spec, "elements") ? spec["elements"][i] : spec;
-                    array.SetValue(Blank(field.Name + "[" + i + "]", type.GetElementType(), element, asset, depth), i);
+                    array.SetValue(Blank(field.Name + "[" + i + "]", type.GetElementType(), element, asset, depth, component.transform), i);
                 }
                 field.SetValue(component, array);
             }
             else if (IsEngineType(type) && field.GetValue(component) == null)
             {
-                field.SetValue(component, Blank(field.Name, type, spec, asset, depth));
+                field.SetValue(component, Blank(field.Name, type, spec, asset, depth, component.transform));
             }
         }
     }
 
     static bool IsEngineType(Type type) => typeof(Object).IsAssignableFrom(type);
 
-    static Object Blank(string name, Type type, JsonData spec, bool asset, int depth)
+    static Object Blank(string name, Type type, JsonData spec, bool asset, int depth, Transform owner)
     {
         bool prefab = asset || (spec != null && Has(spec, "prefab") && (bool)spec["prefab"]);
         if (spec != null && Has(spec, "resource")) return Load((string)spec["resource"]);
@@ -137,6 +137,8 @@ public static class SceneTable
         }
         bool plain = type == typeof(GameObject) || type == typeof(Transform);
         GameObject go = MakeObject(name, spec, prefab, depth + 1, plain ? null : type);
+        // A prefab's own parts are its children, so that an instance gets its own copies.
+        if (asset && !(spec != null && Has(spec, "prefab"))) go.transform.SetParent(owner, false);
         if (type == typeof(GameObject)) return go;
         return type == typeof(Transform) ? go.transform : go.GetComponent(type);
     }

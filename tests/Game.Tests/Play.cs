@@ -15,7 +15,7 @@ public sealed class Play : IDisposable
     readonly StringWriter _out = new StringWriter();
     readonly TextWriter _console = Console.Out;
 
-    public Play(Dictionary<string, string> replies = null)
+    public Play(Dictionary<string, string> replies = null, string server = null)
     {
         string repliesFolder = Path.Combine(_folder, "replies");
         Directory.CreateDirectory(repliesFolder);
@@ -25,7 +25,7 @@ public sealed class Play : IDisposable
             File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
         Console.SetOut(_out);
         Engine.PlayerPrefsPath = Path.Combine(_folder, "prefs.txt");
-        Player.Start(null, repliesFolder);
+        Player.Start(server, repliesFolder);
     }
 
     // Runs the commands, one a line; returns what was printed while they ran.
@@ -35,6 +35,9 @@ public sealed class Play : IDisposable
         foreach (string command in commands) Player.Execute(command);
         return _out.ToString().Substring(start);
     }
+
+    // From the start through the title door to the home screen, the notices' back button included.
+    public string Home() => Run("wait 8", "wait 3", "tap EnterMainHome", "wait 5", "tap ClickBackBtn", "wait 5");
 
     public string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
