@@ -90,7 +90,8 @@ public static class Player
 
     static IEnumerable<GameObject> Live() => Engine.Objects.Where(o => o != null && o.activeInHierarchy);
 
-    static GameObject Named(string name) => Live().FirstOrDefault(o => o.name == name);
+    // A name, or a path ("TabContents[1]/Friend000") where several objects share the name.
+    static GameObject Named(string name) => name.Contains('/') ? GameObject.Find(name) : Live().FirstOrDefault(o => o.name == name);
 
     // tap METHOD [NAME]: the method on the scripts of the open scene; tap NAME METHOD: on one object's scripts.
     static void Tap(string[] words)

@@ -100,9 +100,10 @@ public static class SceneTable
         JsonData fields = def != null && Has(def, "fields") ? def["fields"] : null;
         foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
-            if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(HideInInspector), false)) continue;
             if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
             JsonData spec = fields != null && Has(fields, field.Name) ? fields[field.Name] : null;
+            // [HideInInspector] fields are still serialized: filled only when the table names them.
+            if (field.IsDefined(typeof(NonSerializedAttribute), false) || (spec == null && field.IsDefined(typeof(HideInInspector), false))) continue;
             Type type = field.FieldType;
             if (type.IsArray && IsEngineType(type.GetElementType()))
             {
