@@ -1386,6 +1386,7 @@ public class GMNewFriend : MonoBehaviour {
 			// The store kind is a static value that the store scene reads after loading. 5, 6 and
 			// 7 select the store pages for items, diamonds and gold.
 			GMNewStore._psiStoreKind = 5;
+			GMNewStore._pssStoreBeforeScene = SceneManager.GetActiveScene().name;
 			SceneManager.LoadSceneAsync("40_NewStore");
 			break;
 			
@@ -1397,12 +1398,14 @@ public class GMNewFriend : MonoBehaviour {
 			// 상점으로 Diamond 구입하러가기
 		case "PlusBG_03" :
 			GMNewStore._psiStoreKind = 6;
+			GMNewStore._pssStoreBeforeScene = SceneManager.GetActiveScene().name;
 			SceneManager.LoadSceneAsync("40_NewStore");
 			break;
 			
 			// 상점으로 Gold 구입하러가기
 		case "PlusBG_04" :
 			GMNewStore._psiStoreKind = 7;
+			GMNewStore._pssStoreBeforeScene = SceneManager.GetActiveScene().name;
 			SceneManager.LoadSceneAsync("40_NewStore");
 			break;
 		}
