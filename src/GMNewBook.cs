@@ -664,8 +664,7 @@ public class GMNewBook : MonoBehaviour
         PetImg.spriteName = _petImgName;
         PetLevelLB.text = string.Format("* 등급 : {0}랭크", _petLevel);
         PetNameLB.text = string.Format("* 이름 : {0}", _petName);
-        // This replaces the "* 유형 : " prefix set above with the bare type name.
-        PetKind2NameLB.text = string.Format("{0}", _petKind2Name);
+        PetKind2NameLB.text = string.Format("* 유형 : {0}", _petKind2Name);
 
         StartCoroutine(PetFuncInfo(_petID));
     }

@@ -19,7 +19,6 @@ public class NewInventoryUnit : MonoBehaviour {
 	private ObscuredString _itemImgName;
 	private ObscuredInt _itemCnt;
 	private ObscuredInt _salePrice;
-	private ObscuredString _materialKind;	// 재료 판매가능 여부 (n : 판매불가)
 	private bool _isWeapon;
 	#endregion
 	// tag for debugging
@@ -54,7 +53,6 @@ public class NewInventoryUnit : MonoBehaviour {
 		_itemImgName = _tempImgName;
 		_itemCnt = _tempCnt;
 		_salePrice = _tempSalePrice;
-		_materialKind = _tempMaterialKind;
 
 		ItemImg.spriteName = _tempImgName;
 		NameLB.text = _tempName;
@@ -68,10 +66,6 @@ public class NewInventoryUnit : MonoBehaviour {
 		if(_isWeapon) {
 			GMNewInventory.SelectWeaponStrongWindowOpen(_kind, _itemID, _itemLevel, _userLevel);
 		} else {
-			if(_kind == 2 && _materialKind == "n") {
-				SA_Singleton<AndroidNotificationManager>.Instance.ShowToastNotification("판매할 수 없는 재료입니다", 1);
-				return;
-			}
 			GMNewInventory.ItemMaterialSaleOpen(_kind, _itemID, _itemName, _itemImgName, _itemCnt, _salePrice);
 		}
 	}
