@@ -1026,7 +1026,7 @@ public class GMNewHome : MonoBehaviour
         PeltaTixSound.instance.ESE_COMM_CLICK.Play();
         LoadingPanel.SetActive(true);
 
-        GMNewGameGuide._psbPlayFirst = true;
+        GMNewGameGuide._psbPlayFirst = false;
 
         SceneManager.LoadSceneAsync("04_NewGameGuide");
     }

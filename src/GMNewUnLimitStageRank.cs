@@ -578,7 +578,7 @@ public class GMNewUnLimitStageRank : MonoBehaviour {
 				}
 			}
 
-			if(_deleteBItemIndex > 0) {
+			if(_deleteBItemIndex > 0 && _newSelectedItemIDs[_deleteBItemIndex] != 0) {
 				AItemGoldMinus(-10000);
 			}
 			
@@ -602,7 +602,7 @@ public class GMNewUnLimitStageRank : MonoBehaviour {
 	public void UserItemSelectWindowsClose() {		
 		PeltaTixSound.instance.ESE_COMM_CLOSE.Play();
 
-		if(_selectedBItemIndex > 0 ) {
+		if(_selectedBItemIndex > 0 && _newSelectedItemIDs[_selectedBItemIndex] == 0) {
 			AItemGoldMinus(-10000);
 		}
 

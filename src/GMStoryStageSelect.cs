@@ -262,15 +262,11 @@ public class GMStoryStageSelect : MonoBehaviour {
                     ObscuredInt _storyRewardCnt = Convert.ToInt32(_User["story_reward_cnt"].ToString());
                     ObscuredString _userRewardYN = _User["story_reward_yn"].ToString();
 
-                    // First play means story 1 with its reward not yet taken; it is recomputed per
-                    // row, so it only carries a true value within that row.
+                    // First play means story 1 with its reward not yet taken; the mark is kept for
+                    // the rows after it, so the story 2 row can carry it.
                     if (_storyID == 1 && _userRewardYN == "n")
                     {
                         _isFirstPlay = true;
-                    }
-                    else
-                    {
-                        _isFirstPlay = false;
                     }
 
                     // Prefab index is character kind minus one, so kind must be 1 to 3 to match
@@ -287,8 +283,8 @@ public class GMStoryStageSelect : MonoBehaviour {
 
                     NewStoryStageUnit _NewStoryStageUnit = makeUnit.GetComponent<NewStoryStageUnit>();
 
-                    // The first play flag is passed only when the same row is story 2, which the
-                    // first play rule requires to be story 1; otherwise false is sent.
+                    // The first play flag is passed only to story 2, while story 1 is unplayed;
+                    // otherwise false is sent.
                     if (_storyID == 2 && _isFirstPlay)
                     {
                         _NewStoryStageUnit.StoryStageSetting(_storyID, _storyTitle, _storySubTitle, _storyLevel, _sroryImgName, _storyRewardKind, _storyRewardID, _storyRewardCnt, _userRewardYN, _isFirstPlay);
