@@ -1,7 +1,7 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-// 보물상자 우편 (열기 버튼은 자식의 NewPostChestRewardBtn)
+// 보물상자 우편 (열기 버튼은 자식의 NewPostChestRewardBtn), 열쇠 우편
 public class NewPostUnit_Chest : MonoBehaviour {
 	#region public
 	public UILabel TitleLB;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-// 도전모험 랭킹 한 줄 (점수 : 최고 점수)
+// 도전모험 랭킹 한 줄 (점수 : 최고 점수), 결투장 랭킹 한 줄
 public class NewUnLimitRankUnit : MonoBehaviour {
 	#region public
 	public UILabel RankNumLB;
