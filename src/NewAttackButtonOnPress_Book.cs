@@ -42,7 +42,7 @@ public class NewAttackButtonOnPress_Book : MonoBehaviour
         }
         else
         {
-            _isPress = !pressed;
+            _isPress = false;
         }
     }
 

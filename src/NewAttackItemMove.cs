@@ -7,7 +7,7 @@ public class NewAttackItemMove : MonoBehaviour {
 	public float lifeTime = 1.0f;
 	public float speedV = 20.0f;
 
-	void awake(){
+	void Awake(){
 		
 	}
 	
@@ -45,7 +45,7 @@ public class NewAttackItemMove : MonoBehaviour {
 			Destroy(this.gameObject);
 		}
 		
-		else if (other.gameObject.tag == "MoveStopCollider"){
+		else if (other.gameObject.tag == "MoveStopCollider1" || other.gameObject.tag == "MoveStopCollider2"){
 			Destroy(this.gameObject);
 		}
 		
@@ -56,7 +56,7 @@ public class NewAttackItemMove : MonoBehaviour {
 			// Needs a NewAttackItemDamage on this object; a zero or negative damage skips the hit
 			// but still applies the knockback below.
 			if (GetComponent<NewAttackItemDamage>().attackItemDamage > 0){
-				other.gameObject.GetComponent<NewEnemyController>().ActionDamage(GetComponent<NewAttackItemDamage>().attackItemDamage, false, false);
+				other.gameObject.GetComponentInParent<NewEnemyController>().ActionDamage(GetComponent<NewAttackItemDamage>().attackItemDamage, false, false);
 			}
 
 			// Pushes the enemy's parent one unit along the item's facing; the item is not

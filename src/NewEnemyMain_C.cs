@@ -32,7 +32,7 @@ public class NewEnemyMain_C : NewEnemyMain
 
                 int aiRandom = SelectRandomAIState();
                 // The weights stack. With 40/10/10/10, rolls below 40 attack on sight, 40–49
-                // chase, 60–69 try dogPile, and 70 or above wait.
+                // chase, 50–59 escape, 60–69 try dogPile, and 70 or above wait.
                 if (aiRandom < aiIfATTACKONSIGHT)
                 {
                     SetAIState(NewENEMYAISTS.ATTACKONSIGHT, 4);           // 发现玩家后发起攻击
@@ -43,7 +43,7 @@ public class NewEnemyMain_C : NewEnemyMain
                 }
                 else if (aiRandom < aiIfATTACKONSIGHT + aiIfRUNTOPLAYER + aiIfESCAPE)
                 {
-                    SetAIState(NewENEMYAISTS.RUNTOPLAYER, Random.Range(2.0f, 5.0f));
+                    SetAIState(NewENEMYAISTS.ESCAPE, Random.Range(2.0f, 5.0f));
                 }
                 else if (aiRandom < aiIfATTACKONSIGHT + aiIfRUNTOPLAYER + aiIfESCAPE + aiIfRETURNtODOGPILE)
                 {

@@ -44,9 +44,9 @@ public class NewPetBattleController : NewBaseCharacterController
     {
         return GameObject.FindGameObjectWithTag("PetBattle").transform;
     }
-    public static NewPetController GetPetBattleController()
+    public static NewPetBattleController GetPetBattleController()
     {
-        return GameObject.FindGameObjectWithTag("PetBattle").GetComponent<NewPetController>();
+        return GameObject.FindGameObjectWithTag("PetBattle").GetComponent<NewPetBattleController>();
     }
 
     public static Animator GetPetBattleAnimator()

@@ -70,7 +70,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 				// Stats count as loaded only when defence and the S4 attack are both non-zero;
 				// until then this keeps re-reading every frame. A character with 0 defence never
 				// sets the flag and keeps polling.
-				if(_playerDef != 0 && newStageGM.battle_char_att_s4 != 0)
+				if(_playerDef != 0 && newStageGM.char_att_s4 != 0)
 				{
 					_isPlayerInfoFinish = true;
 				}

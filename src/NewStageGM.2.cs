@@ -303,7 +303,7 @@ public partial class NewStageGM : MonoBehaviour {
         }
         #endregion
 
-        if (GMNewItemSelect._pssModeName != "UnLimit" || GMNewItemSelect._pssModeName != "battle") {
+        if (GMNewItemSelect._pssModeName != "UnLimit" && GMNewItemSelect._pssModeName != "battle") {
             Gate1Temp = GameObject.FindGameObjectWithTag("Gate1");
             Gate2Temp = GameObject.FindGameObjectWithTag("Gate2");
         }

@@ -35,7 +35,7 @@ public partial class NewStageGM : MonoBehaviour {
 					int _monsterDef = System.Convert.ToInt32(_User["monster_def"].ToString());
 					int _monsterAtk1 = System.Convert.ToInt32(_User["monster_atk1"].ToString());
 					int _monsterAtk2 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
-					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
+					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk3"].ToString());
 					// Random.Range with int arguments excludes the upper bound, so this gives
 					// 0..8. Each EnemyPosition array therefore needs at least 9 entries.
 					int _monsterPositionNum = Random.Range(0, 9);
@@ -146,7 +146,7 @@ public partial class NewStageGM : MonoBehaviour {
 					int _monsterDef = System.Convert.ToInt32(_User["monster_def"].ToString());
 					int _monsterAtk1 = System.Convert.ToInt32(_User["monster_atk1"].ToString());
 					int _monsterAtk2 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
-					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
+					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk3"].ToString());
 					// monster_size is a number in text form, used as a uniform scale. For example,
 					// "1.5" gives a scale of (1.5, 1.5, 1.5). Convert.ToSingle reads it with the
 					// device's current culture.
@@ -256,7 +256,7 @@ public partial class NewStageGM : MonoBehaviour {
 					int _monsterDef = System.Convert.ToInt32(_User["monster_def"].ToString());
 					int _monsterAtk1 = System.Convert.ToInt32(_User["monster_atk1"].ToString());
 					int _monsterAtk2 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
-					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
+					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk3"].ToString());
 					string _monsterSize = _User["monster_size"].ToString();
 					int _monsterPositionNum = Random.Range(0, 9);
 					
@@ -358,7 +358,7 @@ public partial class NewStageGM : MonoBehaviour {
 					int _monsterDef = System.Convert.ToInt32(_User["monster_def"].ToString());
 					int _monsterAtk1 = System.Convert.ToInt32(_User["monster_atk1"].ToString());
 					int _monsterAtk2 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
-					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk2"].ToString());
+					int _monsterAtk3 = System.Convert.ToInt32(_User["monster_atk3"].ToString());
 					int _monsterPositionNum = Random.Range(0, 9);
 					
 					if (_monsterName == "Enemy_Boss_01" || _monsterName == "Enemy_Boss_01_02" || _monsterName == "Enemy_Boss_01_03"

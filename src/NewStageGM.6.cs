@@ -93,7 +93,7 @@ public partial class NewStageGM : MonoBehaviour {
 					_psiCriticalValue += Convert.ToInt32(pet_func_value2);	
 				}
 				if(petTypeCheck[2].Equals(1)){
-					_psiCriticalValue += Convert.ToInt32(pet_func_value2);	
+					_psiCriticalValue += Convert.ToInt32(pet_func_value3);	
 				}
 			}else{
 				_psiCriticalValue = 0;	
@@ -112,7 +112,7 @@ public partial class NewStageGM : MonoBehaviour {
 					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 5);	
 				}
 				if(petTypeCheck[2].Equals(1)){
-					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 5);	
+					_psiCriticalValue += (Convert.ToInt32(pet_func_value3) + 5);	
 				}
 			}else{
 				_psiCriticalValue = 5;	
@@ -130,7 +130,7 @@ public partial class NewStageGM : MonoBehaviour {
 					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 10);	
 				}
 				if(petTypeCheck[2].Equals(1)){
-					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 10);	
+					_psiCriticalValue += (Convert.ToInt32(pet_func_value3) + 10);	
 				}
 			}else{
 				_psiCriticalValue = 10;	
@@ -148,7 +148,7 @@ public partial class NewStageGM : MonoBehaviour {
 					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 15);	
 				}
 				if(petTypeCheck[2].Equals(1)){
-					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 15);	
+					_psiCriticalValue += (Convert.ToInt32(pet_func_value3) + 15);	
 				}
 			}else{
 				_psiCriticalValue = 15;	
@@ -168,7 +168,7 @@ public partial class NewStageGM : MonoBehaviour {
 					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 20);	
 				}
 				if(petTypeCheck[2].Equals(1)){
-					_psiCriticalValue += (Convert.ToInt32(pet_func_value2) + 20);	
+					_psiCriticalValue += (Convert.ToInt32(pet_func_value3) + 20);	
 				}
 			}else{
 				_psiCriticalValue = 20;	
@@ -434,7 +434,7 @@ public partial class NewStageGM : MonoBehaviour {
 			TouchPanelOnOff(false);
 			// The follow camera leaves orthographic mode once the intro is over.
 			Camera.main.GetComponent<NewCameraFollow>().param.orthographicEnabled = false;
-			if(GMNewItemSelect._pssModeName != "batttle"){
+			if(GMNewItemSelect._pssModeName != "battle"){
 				initEnemyGo();
 			}
 			isFirstStory = 1;

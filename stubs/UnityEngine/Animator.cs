@@ -36,7 +36,8 @@ namespace UnityEngine
         (float length, bool loop, string next) Clip => Look(Clips, controller, State) is var c && c.length > 0 ? c : (0.5f, false, null);
 
         string Enter(string s) { t = 0; fired = -1; return state = s.StartsWith("Base Layer.") ? s.Substring(11) : s; }
-        public void SetTrigger(string name) => Enter(Map(name));
+        // Animator.From (ClipEvents.cs): trigger -> the only states its transition leaves from; elsewhere it is dropped
+        public void SetTrigger(string name) { if (!(Look(From, controller, name) is string[] from) || from.Contains(State)) Enter(Map(name)); }
         public void Play(string stateName) => Enter(stateName);
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;

@@ -88,7 +88,7 @@ namespace UnityEngine
         static float Bottom(Collider2D c) => c.center.y - (c.circle ? c.half.x : c.half.y);
         static float Top(Collider2D c) => c.center.y + (c.circle ? c.half.x : c.half.y);
 
-        // One fixed step: move the bodies, land them on solid colliders below, then send the contact messages.
+        // One fixed step: move the bodies, land them on static solid colliders below, then send the contact messages.
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
@@ -106,10 +106,27 @@ namespace UnityEngine
                 if (a.isTrigger || body == null || body.isKinematic || body.velocity.y > 0 || body.gameObject != a.gameObject) continue;
                 foreach (var g in cols)
                 {
-                    if (g.isTrigger || rb[g] == body || !Overlap(a, g, 0f) || Top(g) > a.center.y || Top(g) - Bottom(a) <= 0) continue;
+                    if (g.isTrigger || rb[g] != null || !Overlap(a, g, 0f) || Top(g) > a.center.y || Top(g) - Bottom(a) <= 0) continue;   // static ground only
                     float up = Top(g) - Bottom(a);
                     body.transform.position += new Vector3(0, up, 0);
                     body.velocity = new Vector2(body.velocity.x, 0);
+                    foreach (var c in cols) if (rb[c] == body) c.Measure();
+                }
+            }
+            // A static solid collider rising above a body's centre (a wall) stops it sideways; two bodies' own
+            // solid colliders side by side push each other apart.
+            foreach (var a in cols)
+            {
+                var body = rb[a];
+                if (a.isTrigger || body == null || body.isKinematic || body.gameObject != a.gameObject) continue;
+                foreach (var g in cols)
+                {
+                    bool wall = rb[g] == null;
+                    if (g.isTrigger || (!wall && (rb[g] == body || rb[g].gameObject != g.gameObject)) || !Overlap(a, g, 0f) || Top(g) <= a.center.y) continue;
+                    float dx = a.center.x < g.center.x ? g.center.x - g.half.x - (a.center.x + a.half.x) : g.center.x + g.half.x - (a.center.x - a.half.x);
+                    if (Mathf.Abs(dx) >= Mathf.Min(Top(a), Top(g)) - Mathf.Max(Bottom(a), Bottom(g))) continue;   // deeper across than down
+                    body.transform.position += new Vector3(wall ? dx : dx / 2, 0, 0);
+                    if (wall) body.velocity = new Vector2(0, body.velocity.y);
                     foreach (var c in cols) if (rb[c] == body) c.Measure();
                 }
             }
