@@ -154,9 +154,9 @@ public class ModesTests
         Assert.Equal("1100 / 1100", Play.Label("BattlePlayerHPLB"));
 
         Assert.Equal("BattleResultPanel", Until(play, 120, "BattleResultPanel"));
-        bool won = Play.Label("BattlePlayerHPLB").StartsWith("0 ");
-        Assert.NotEqual(won, Play.Label("PlayerHPLB").StartsWith("0 "));
-        Assert.Equal(won, Play.Shown("BattleReward_BG_S"));
+        bool won = Play.Shown("BattleReward_BG_S");
+        Assert.NotEqual(won, Play.Shown("BattleReward_BG_F"));
+        Assert.StartsWith("0 ", Play.Label(won ? "BattlePlayerHPLB" : "PlayerHPLB"));
         Assert.Contains("is_battle_win=" + (won ? "y" : "n") + "&id=", Assert.Single(Sent("WFAN_UserBattleReward_UIS")));
         Assert.Equal("player님께서는 4승 [ff0000]2패[-] 입니다", Play.Label("BattleResultInfoLB"));
         Assert.Equal(won ? "1,500" : "0", Play.Label("BattleGoldTakeLB"));
