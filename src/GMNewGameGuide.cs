@@ -210,6 +210,10 @@ public class GMNewGameGuide : MonoBehaviour
 		GMNewItemSelect._isClickAItem03 = false;
 		// Item flags are reset so that only item 04 is preselected for the first stage.
 		GMNewItemSelect._isClickAItem04 = true;
+		// 아이템 선택 화면을 거치지 않으므로 선택한 아이템 없음
+		GMNewItemSelect._newSelectedItemIDs = new ObscuredInt[4];
+		GMNewItemSelect._newSelectedItemImgs = new ObscuredString[] { string.Empty, string.Empty, string.Empty, string.Empty };
+		GMNewItemSelect._newSelectedItemNums = new ObscuredInt[4];
 		GMNewItemSelect._pssModeName = "stage";
 		GMNewItemSelect._isGameRepeatOn = false;
 		

@@ -53,7 +53,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void StoryChapterIsFoughtToItsBossAndRewardedOnce()
+    public void StoryChapterIsFoughtToItsBossAndRewardedOnItsFirstClear()
     {
         using var play = Home();
         play.Run("tap GotoStoryStageSelect", "wait 3", "tap 01_03 OnClick", "wait 3", "tap ClickPlay", "wait 3");

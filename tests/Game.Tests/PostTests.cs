@@ -150,6 +150,8 @@ public class PostTests
         Assert.True(play.Scene == "202_Stage" || said.Contains("scene 202_Stage"));
         Assert.Equal("stage", (string)GMNewItemSelect._pssModeName);
         Assert.Equal("202_Stage", (string)GMNewStageSelect._pssStageSceneName);
+        play.Run("wait 1");
+        Assert.False(Play.Shown("Item1NumLB"));   // no loadout on this path: the item slots are empty
         Assert.Equal(1, (int)GMNewStageSelect._psiStageID1);
         Assert.Equal(1, (int)GMNewStageSelect._psiStageID2);
         Assert.True((bool)GMNewItemSelect._isClickAItem04);
