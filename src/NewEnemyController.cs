@@ -23,7 +23,7 @@ public class NewEnemyController : NewBaseCharacterController
     {
         newStageGM = GameObject.FindGameObjectWithTag("GameController").GetComponent<NewStageGM>();
         enemyMain = GetComponent<NewEnemyMain>();
-        AwakeStart();
+        if (activeSts) AwakeStart();    // 시작 전에 죽은 적 (보스 처치 후 정리) 은 되살리지 않는다
     }
 
     public void AwakeStart()
