@@ -171,5 +171,6 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random();
         public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 }

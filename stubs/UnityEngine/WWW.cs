@@ -15,7 +15,7 @@ namespace UnityEngine
         readonly Task task;
         byte[] data;
         string err;
-        volatile bool done;
+        bool done;   // set between frames (WaitPending), so a reply never lands inside the frame that asked for it
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
@@ -34,7 +34,6 @@ namespace UnityEngine
                 if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception e) { err = e is TaskCanceledException ? "Request timeout" : e.Message; }
-            done = true;
         }
 
         // Blocks (for real) until every started request has finished, up to 30 s each.
@@ -43,7 +42,10 @@ namespace UnityEngine
             WWW[] list;
             lock (pending) { list = pending.ToArray(); pending.Clear(); }
             foreach (var w in list)
-                if (!w.task.Wait(TimeSpan.FromSeconds(30)) && !w.done) { w.err = "Request timeout"; w.done = true; }
+            {
+                if (!w.task.Wait(TimeSpan.FromSeconds(30))) w.err = "Request timeout";
+                w.done = true;
+            }
         }
 
         public override bool keepWaiting => !done;

@@ -25,6 +25,7 @@ public sealed class Play : IDisposable
             File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
         Console.SetOut(_out);
         Engine.PlayerPrefsPath = Path.Combine(_folder, "prefs.txt");
+        UnityEngine.Random.InitState(1);   // the same rolls every run
         Player.Start(server, repliesFolder);
     }
 
