@@ -17,6 +17,7 @@ public static class SceneTable
     static readonly Dictionary<string, JsonData> Scenes = new Dictionary<string, JsonData>();
     static readonly Dictionary<string, JsonData> ResourceDefs = new Dictionary<string, JsonData>();
     static readonly Dictionary<string, Object> ResourceCache = new Dictionary<string, Object>();
+    static readonly List<(GameObject, string)> Parents = new List<(GameObject, string)>();
     static readonly Dictionary<string, Type> Types = typeof(SceneTable).Assembly.GetTypes()
         .Where(t => !t.IsNested).GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
 
@@ -67,6 +68,10 @@ public static class SceneTable
         if (Has(def, "objects"))
             foreach (string name in def["objects"].Keys) MakeObject(name, def["objects"][name], false, 0);
         MakeObject(Has(def, "name") ? (string)def["name"] : (string)def["script"], def, false, 0);
+        // "parent": the scene object that an object lies on, so that it goes when that one is hidden.
+        foreach (var (go, parent) in Parents)
+            go.transform.SetParent(Engine.Objects.First(g => g.name == parent).transform);
+        Parents.Clear();
     }
 
     // Makes an object with the components, children and tag of its table entry; a prefab is made as an asset,
@@ -78,6 +83,7 @@ public static class SceneTable
         bool active = go.activeSelf;
         go.SetActive(false);
         if (def != null && Has(def, "tag")) go.tag = (string)def["tag"];
+        if (def != null && Has(def, "parent") && !asset) Parents.Add((go, (string)def["parent"]));
         if (def != null && Has(def, "children"))
             foreach (string child in def["children"].Keys)
                 MakeObject(child, def["children"][child], asset, depth + 1).transform.SetParent(go.transform, false);
