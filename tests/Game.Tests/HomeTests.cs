@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class HomeTests
@@ -16,6 +17,35 @@ public class HomeTests
         Assert.Equal("100,000", Play.Label("GoldLB"));
         Assert.Equal("100", Play.Label("GamLB"));
         Assert.Equal("20", Play.Label("ActionLB"));
+    }
+
+    [Fact]
+    public void HomeOpensWithOnlyWhatItsRepliesTurnOn()
+    {
+        string[] badges = { "PostNew", "NoticeNew", "ResultsNew" };
+        using (var play = new Play(new()
+        {
+            ["WFAN_UserAlarmCheck_S"] = "{\"UserInfo\":[{\"post_cnt\":0,\"event_cnt\":0,\"mission_cnt\":0}]}",
+            ["WFAN_UserPackageAD_SI"] = "{\"UserInfo\":[{\"package_today_count\":1}]}"
+        }))
+        {
+            play.Home();
+            Assert.Equal("01_NewHomeScene", play.Scene);
+            foreach (string name in badges.Concat(new[] { "InventoryNew", "BookNew", "FriendNew", "PetPackageADPanel", "PetMachinePanel",
+                "PetBtn", "MessageBoxObj", "ConnectionKillMessageBoxObj", "GameExitPanel", "ChargePanel", "MainNoticePanel" }))
+                Assert.False(Play.Shown(name), name);
+            Assert.Equal(new[] { "GamePlayer[0]", "GameBG[0]" },
+                UnityEngine.Engine.Objects.Where(o => o.name.StartsWith("Game") && o.name.Contains('[') && o.activeInHierarchy).Select(o => o.name));
+        }
+        using (var play = new Play(new()
+        {
+            ["WFAN_UserAlarmCheck_S"] = "{\"UserInfo\":[{\"post_cnt\":2,\"event_cnt\":2,\"mission_cnt\":2}]}",
+            ["WFAN_UserPackageAD_SI"] = "{\"UserInfo\":[{\"package_today_count\":0}]}"
+        }))
+        {
+            play.Home();
+            foreach (string name in badges.Append("PetPackageADPanel")) Assert.True(Play.Shown(name), name);
+        }
     }
 
     [Fact]
