@@ -1056,13 +1056,15 @@ public class GMNewBook : MonoBehaviour
         if (_psCharID != 0 && _psWeaponID != 0)
         { 
         // The skill preview opens only after a weapon's stats have loaded, which is what leaves
-        // both ids non-zero. The selected ids are not handed to the preview scene here.
+        // both ids non-zero. The selected ids are handed to the preview scene, which puts up that player.
         PeltaTixSound.instance.ESE_COMM_CLICK.Play();
 
         // 로딩 화면 ON
         LoadingPanel.SetActive(true);
 
         // 스킬 미리보기 화면 호출
+        GMNewBookSkill._pssCharID = _psCharID;
+        GMNewBookSkill._pssWeaponID = _psWeaponID;
         SceneManager.LoadSceneAsync("24_NewBookSkill");
     }
 }
