@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,9 @@ public class BookSkillTests
 {
     static string State() =>
         new[] { "Idle", "Run", "Jump", "N_ATK", "S1_ATK", "S2_ATK", "S3_ATK", "S4_ATK" }.Select(s => "Player_" + s)
-            .FirstOrDefault(s => Play.Object("Player").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(s));
+            .FirstOrDefault(s => Player().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(s));
+
+    static GameObject Player() => GameObject.FindGameObjectWithTag("Player");
 
     static int Count(string name) => Engine.Objects.Count(o => o != null && o.activeInHierarchy && o.name == name);
 
@@ -24,14 +27,14 @@ public class BookSkillTests
         play.Run("tap NormalAttack", "wait 0.1");
         Assert.Equal("Player_N_ATK", State());
         play.Run("wait 1");
-        Assert.True(Count("fireObjectList[0](Clone)") == 1 && Hit());
+        Assert.True(Count("PlayerBullet(Clone)") == 1 && Hit());
         Assert.Equal("Player_Idle", State());
 
         play.Run("wait 2", "tap ProtectSkill", "wait 0.3");
         Assert.Equal("Player_Jump", State());
-        Assert.True(Play.Object("Player").transform.position.y > 2 && Shown("Attack5Blind"));
+        Assert.True(Player().transform.position.y > 2 && Shown("Attack5Blind"));
         play.Run("wait 1");
-        Assert.True(Play.Object("Player").transform.position.y < 0.01f);
+        Assert.True(Player().transform.position.y < 0.01f);
 
         for (int i = 1; i <= 4; i++)
         {
@@ -40,12 +43,12 @@ public class BookSkillTests
             Assert.True(Shown("Attack" + i + "Blind"));
             Assert.False(Hit());
             play.Run("wait 1.1");
-            Assert.True(Count("fireObjectList[" + i + "](Clone)") > 0 && Hit(), "skill " + i);
+            Assert.True(Count("PlayerBullet" + i + "(Clone)") > 0 && Hit(), "skill " + i);
         }
 
         // Held: the button repeats the attack through the combo window; released, it stops.
         play.Run("wait 4", "tap AttackBtn OnPress true", "wait 2");
-        Assert.True(Count("fireObjectList[0](Clone)") >= 4 && Hit());
+        Assert.True(Count("PlayerBullet(Clone)") >= 4 && Hit());
         play.Run("tap AttackBtn OnPress false", "wait 0.6");
         float last = LastShot();
         play.Run("wait 1");
@@ -64,7 +67,23 @@ public class BookSkillTests
         Assert.Equal("20_NewBook", play.Scene);
     }
 
-    static float LastShot() => Engine.Objects.Where(o => o != null && o.name == "fireObjectList[0](Clone)")
+    // Issue 18: the book hands the chosen weapon (the mage's third) on to the preview, which fires that weapon's skill.
+    [Fact]
+    public void SkillPreviewPutsUpTheWeaponHandedOn()
+    {
+        using var play = new Play(new Dictionary<string, string> { ["WFAN_WeaponInfo"] =
+            "{\"UserInfo\": [{\"char_id\": 2, \"weapon_id\": 3, \"weapon_canlevel\": 1, \"weapon_name\": \"지팡이\"}]}" });
+        play.Home();
+        play.Run("tap GotoBook", "wait 5", "tap Item000 OnClick", "wait 3", "tap GotoSelectedPlayerSkill", "wait 3");
+        Assert.Equal("Player02_03(Clone)", Player().name);
+        Assert.NotNull(Player().GetComponent<NewPlayerSkill_02_03_Book>());
+
+        // Its third skill fires a row of three shots from AttackPoint3 (the archer's first weapon fires one).
+        play.Run("tap AttackSkill_03", "wait 2");
+        Assert.True(Count("PlayerBullet3(Clone)") == 3 && Hit());
+    }
+
+    static float LastShot() => Engine.Objects.Where(o => o != null && o.name == "PlayerBullet(Clone)")
         .Max(o => o.GetComponent<NewFireBullet_Book>().fireTime);
 
     static bool Shown(string name) => Play.Object(name) != null && Play.Shown(name);
