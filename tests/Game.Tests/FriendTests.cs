@@ -78,8 +78,10 @@ public class FriendTests
         using var play = Friends(new() { ["WFAN_UserFriendStateCount_S"] = FriendsFirst,
             ["WFAN_UserFriendRequest_UIS"] = "{\"UserInfo\":[{\"resultVal\":\"우정포인트를 보냈습니다\"}]}" });
         Assert.True(Play.Shown("TabSelect[2]"));
+        Assert.Null(At("TabContents[2]/Friend001").GetComponentInChildren<NewFriendBtn>()); // no point yet: no button
         GameObject friend = At("TabContents[2]/Friend000");
-        play.Run("tap TabContents[2]/Friend000 OnClick", "wait 0.1");
+        play.Run("tap TabContents[2]/Friend000/FPointBtn OnClick", "wait 0.1");
+        Assert.EndsWith("&friend_id=g1001&friend_kind=4", Assert.Single(GameServer.Requests, r => r.StartsWith("WFAN_UserFriendRequest_UIS?")));
         Assert.Equal("우정포인트를 보냈습니다", Play.Label("ToastMessageLB"));
         play.Run("wait 1");
         Assert.True(friend == null);
