@@ -180,6 +180,21 @@ public class ModesTests
         Assert.False(Play.Shown("BattleCharSelectPanel"));
     }
 
+    // The player's death hides the pets' shots (tags PetAttackWeapon, BattlePetAttackWeapon), so the player's pet
+    // cannot kill the opponent afterwards and turn the loss into a win (issue 17).
+    [Fact]
+    public void ALostDuelStaysLost()
+    {
+        using var play = Home();
+        ToDuel(play);
+        play.Run("wait 3", "tap ClickAutoAttackBtn");
+        Assert.Equal("BattleResultPanel", Until(play, 120, "BattleResultPanel"));
+        play.Run("wait 60");
+        Assert.True(Play.Shown("BattleReward_BG_F") && !Play.Shown("BattleReward_BG_S"));
+        Assert.StartsWith("WFAN_UserBattleReward_UIS?is_battle_win=n&", Assert.Single(Sent("WFAN_UserBattleReward_UIS")));
+        Assert.Equal("0", Play.Label("BattleGoldTakeLB"));
+    }
+
     // Pets with the critical traits 9..12: each adds its value and the combo's tier bonus (0, 5, 10, 15, 20 up to
     // 10, 50, 100, 200 hits and beyond); the label shows 10 more; two seconds without a hit end the combo.
     [Fact]
