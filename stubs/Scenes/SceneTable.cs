@@ -68,7 +68,7 @@ public static class SceneTable
         if (Has(def, "objects"))
             foreach (string name in def["objects"].Keys) MakeObject(name, def["objects"][name], false, 0);
         MakeObject(Has(def, "name") ? (string)def["name"] : (string)def["script"], def, false, 0);
-        // "parent": the scene object that an object lies on, so that it goes when that one is hidden.
+        // "parent": the scene object that an object lies on, so that it goes when that one is hidden (in a prefab: a part of it).
         foreach (var (go, parent) in Parents)
             go.transform.SetParent(Engine.Objects.First(g => g.name == parent).transform);
         Parents.Clear();
@@ -145,7 +145,8 @@ public static class SceneTable
         bool plain = type == typeof(GameObject) || type == typeof(Transform);
         GameObject go = MakeObject(name, spec, prefab, depth + 1, plain ? null : type);
         // A prefab's own parts are its children, so that an instance gets its own copies.
-        if (asset && !(spec != null && Has(spec, "prefab"))) go.transform.SetParent(owner, false);
+        if (asset && !(spec != null && Has(spec, "prefab")))
+            go.transform.SetParent(spec != null && Has(spec, "parent") ? owner.Find((string)spec["parent"]) : owner, false);
         if (type == typeof(GameObject)) return go;
         return type == typeof(Transform) ? go.transform : go.GetComponent(type);
     }
