@@ -40,7 +40,7 @@ public class FriendTests
         Assert.Equal("[FF0000]3[-] / 50 명", Play.Label("FriendLB"));
         Assert.Equal("3일 전", Text("TabContents[2]/Friend002/LoginTimeLB"));
         Assert.False(On("TabContents[2]/Friend001", "FPointBtn"));
-        Assert.Equal("05:12:30", Text("TabContents[2]/Friend001/FPointRemainTimeLB"));
+        Assert.Equal("05:12:30", Text("TabContents[2]/Friend001/FPRemainTimeBG/FPointRemainTimeLB"));
         Assert.True(On("TabContents[2]/Friend000", "FPointBtn"));
 
         // The store's back button returns here (GMNewFriend.TopPlusBtnClick sets the store's return scene).
