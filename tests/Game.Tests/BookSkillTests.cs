@@ -95,7 +95,7 @@ public class BookSkillTests
         play.Home();
         play.Run("tap GotoStoryStageSelect", "wait 5", "tap 01_01 OnClick", "wait 3");
         Assert.Equal("102_StoryStage01_01", play.Scene);
-        Assert.True(Play.Shown("BookImgs[0]") && Play.Shown("ResultsImg_S") && Play.Label("ResultsLB") == "2");
+        Assert.True(Play.Shown("BookImgs[0]") && Play.Object("ResultsImg_S").activeSelf && Play.Label("ResultsLB") == "2");
 
         play.Run("tap RightBtnClick RightArrowBtns[0]", "tap RightBtnClick RightArrowBtns[1]", "wait 1");
         Assert.True(Play.Shown("BookImgs[2]") && !Play.Shown("BookImgs[1]"));
