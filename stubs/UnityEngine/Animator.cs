@@ -30,7 +30,8 @@ namespace UnityEngine
         }
 
         static T Look<T>(Dictionary<string, T> table, string controller, string key) =>
-            table.TryGetValue(controller + "/" + key, out var v) || table.TryGetValue(key, out v) ? v : default;
+            table.TryGetValue(controller + "/" + key, out var v) ? v : Overrides.TryGetValue(controller, out var b) ? Look(table, b, key)
+            : table.TryGetValue(key, out v) ? v : default;
         string Map(string trigger) => Look(Transitions, controller, trigger) ?? trigger;
         internal string State => state ?? Enter(Map("Idle"));
         (float length, bool loop, string next) Clip => Look(Clips, controller, State) is var c && c.length > 0 ? c : (0.5f, false, null);
@@ -71,7 +72,7 @@ namespace UnityEngine
                 if (clip.loop) { t -= clip.length; fired = -1; }
                 else Enter(clip.next ?? Map("Idle"));
             }
-            if (Rules.TryGetValue(controller, out var rule) && rule(this) is string next && next != state) Enter(next);
+            if (Rules.TryGetValue(Overrides.TryGetValue(controller, out var b) ? b : controller, out var rule) && rule(this) is string next && next != state) Enter(next);
         }
     }
 }

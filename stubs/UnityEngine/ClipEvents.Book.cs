@@ -25,6 +25,7 @@ namespace UnityEngine
                 { (0.1f, "EnebleAttackInput", null), (0.2f, "ActionFire", null), (0.45f, "SetNextAttack", "Player_N_ATK") };
             for (int i = 1; i <= 4; i++)
                 ClipEvents["Book/Player_S" + i + "_ATK"] = new List<(float, string, object)> { (0.3f, "ActionFire" + i, null) };
+            ClipEvents["Book01_06/Player_S4_ATK"] = new List<(float, string, object)> { (0.3f, "ActionFire4", 1), (0.3f, "ActionFire4", 2) };
             // The attack states switch on their arms (ClipObjects); Idle -> Run follows the MoveSpeed the controller sets.
             Rules["Book"] = a => Curves(a, "Player_") ?? (a.State == "Player_Idle" && a.GetFloat("MoveSpeed") > 0.1f ? "Player_Run" : null);
         }

@@ -43,6 +43,10 @@ namespace UnityEngine
             ["Attack_B"] = (0.8f, false, null), ["Attack_C"] = (1f, false, null), ["Hit"] = (0.3f, false, null), ["Dead"] = (1000f, true, null),
         };
 
+        // override controller -> the controller whose tables it uses where it has no entry of its own (as an
+        // AnimatorOverrideController replaces some clips of its base)
+        public static Dictionary<string, string> Overrides = new Dictionary<string, string> { ["Player01_06"] = "Player", ["Book01_06"] = "Book" };
+
         static List<(float, string, object)> Events(params (float, string, object)[] e) => e.ToList();
 
         // state -> the events its clip calls: time in seconds, method on the animator's scripts, argument (or null)
@@ -53,6 +57,8 @@ namespace UnityEngine
             ["Player_S2_ATK"] = Events((0.2f, "ActionFire2", null)),
             ["Player_S3_ATK"] = Events((0.3f, "ActionFire3", null)),
             ["Player_S4_ATK"] = Events((0.4f, "ActionFire4", null)),
+            // weapon 1-6: its clip passes ActionFire4(int _dir) both values, 1 (AttackPoint) and 2 (AttackPoint4)
+            ["Player01_06/Player_S4_ATK"] = Events((0.4f, "ActionFire4", 1), (0.4f, "ActionFire4", 2)),
             ["Player_Jump"] = Events((0.7f, "ActionJumpAfter", null)),
             ["Player_Dead"] = Events((0f, "PlayerDeadStart", null), (0.4f, "PlayerDeadEnd", null)),
             ["Pet_ATK_A"] = Events((0.2f, "ActionFire", null)),

@@ -78,9 +78,10 @@ public class BookSkillTests
         Assert.Equal("Player02_03(Clone)", Player().name);
         Assert.NotNull(Player().GetComponent<NewPlayerSkill_02_03_Book>());
 
-        // Its third skill fires a row of three shots from AttackPoint3 (the archer's first weapon fires one).
-        play.Run("tap AttackSkill_03", "wait 2");
-        Assert.True(Count("PlayerBullet3(Clone)") == 3 && Hit());
+        // Its second skill puts strikes 4, 8 and 12 ahead, half a second apart (the archer's first weapon fires one
+        // shot); the second stands over the training enemy and hits it (issue 21).
+        play.Run("tap AttackSkill_02", "wait 1.2");
+        Assert.True(Count("PlayerStrike2(Clone)") == 2 && Hit());
     }
 
     static float LastShot() => Engine.Objects.Where(o => o != null && o.name == "PlayerBullet(Clone)")

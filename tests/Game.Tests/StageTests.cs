@@ -217,4 +217,27 @@ public class StageTests
         Assert.Equal("아마존지역 보스 4-1", Play.Label("GameInfoLB"));
         Assert.EndsWith("pet_level=C", Sent("WFAN_RewardPetInfo_S").Single());
     }
+
+    // Issue 21: the mage's skill 2 puts three strikes 4, 8 and 12 ahead and 2.8 up; each hurts the monster (size 1)
+    // standing below it, and ends on its own.
+    [Fact]
+    public void MageStrikesHurtWhatStandsBelowThemAndEnd()
+    {
+        using var play = Loadout(new()
+        {
+            ["WFAN_UserAllInfo_S"] = "{\"UserInfo\":[{\"name\":\"player\",\"char_id\":2,\"weapon_id\":3,\"gam\":100,\"gold\":100000,\"action\":20,\"action_plus\":0,\"fpoint\":1,\"level_id\":2,\"exp\":10,\"next_exp\":100,\"count_onics_ad_show\":0,\"count_action_ad_show\":0,\"action_plus_time\":\"2017-01-05 00:00:00\"}]}",
+            ["WFAN_UserCharWeaponInfo_S"] = "{\"UserInfo\":[{\"weapon_id\":3}]}",
+            ["WFAN_SelectedMyPetInfo_S"] = "{\"UserInfo\":[]}",
+        });
+        play.Run("wait 3");
+        Transform player = Play.Object("Player02_03(Clone)").transform;
+        GameObject monster = Enemies.Single(e => e.name == "Enemy_E32");
+        monster.transform.position = player.position + new Vector3(4 * player.localScale.x, 0, 0);
+        int before = Hp(monster);
+        play.Run("tap AttackSkill_02", "wait 0.3");
+        Assert.True(Hp(monster) < before);
+        Assert.Contains(Engine.Objects, o => o.tag == "PlayerBullet2");
+        play.Run("wait 3");
+        Assert.DoesNotContain(Engine.Objects, o => o.tag == "PlayerBullet2");
+    }
 }
