@@ -117,6 +117,7 @@ public class GMNewBattleRank : MonoBehaviour
     private ObscuredInt _myBattleRank;
 
     private ObscuredBool _isBattleStart = false;
+    private bool _autoMatchDone = false;
 
     private PetEffectManager _effManager;
 
@@ -552,9 +553,11 @@ public class GMNewBattleRank : MonoBehaviour
                     LoadingPanel.SetActive(false); // 로딩 패널 감추기
 
                     // Battle mode 1 opens the opponent search by itself once the daily count is
-                    // known, so returning to this screen in that mode goes straight to matching.
-                    if (_psiBattleMode == 1)
+                    // known, so returning to this screen in that mode goes straight to matching,
+                    // once per visit to this screen.
+                    if (_psiBattleMode == 1 && !_autoMatchDone)
                     {
+                        _autoMatchDone = true;
                         ClickBattleCharSelect();
                     }
                 }
