@@ -1310,6 +1310,7 @@ public class GMNewHome : MonoBehaviour
 
             ActionLB.text = string.Format("{0:#,##0}", _actionCnt + _rewardAction);
             _actionCnt = _actionCnt + _rewardAction;
+            if (_actionCnt >= 20) CancelInvoke("ActionPlusTimeDisplay");
 
             SA_Singleton<AndroidNotificationManager>.Instance.ShowToastNotification(string.Format("{0:#,##0} 행동력이 지급되었습니다", _rewardAction), 1);
 
