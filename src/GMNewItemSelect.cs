@@ -641,6 +641,7 @@ public class GMNewItemSelect : MonoBehaviour
 				PeltaTixSound.instance.ESE_COMM_ALERT.Play();
 				AItemDescLB.text					= "골드가 부족합니다";
 				_isClickAItem01						= !_isClickAItem01;
+				_isClickAItem02						= false; _isClickAItem03 = false; _isClickAItem04 = false;
 				LoadingPanel.SetActive(false);
 				_isGameRepeatOn						= false;
 				return;
@@ -662,6 +663,7 @@ public class GMNewItemSelect : MonoBehaviour
 				PeltaTixSound.instance.ESE_COMM_ALERT.Play();
 				AItemDescLB.text					= "골드가 부족합니다";
 				_isClickAItem02						= !_isClickAItem02;
+				_isClickAItem03						= false; _isClickAItem04 = false;
 				LoadingPanel.SetActive(false);
 				_isGameRepeatOn						= false;
 				return;
@@ -683,6 +685,7 @@ public class GMNewItemSelect : MonoBehaviour
 				PeltaTixSound.instance.ESE_COMM_ALERT.Play();
 				AItemDescLB.text					= "골드가 부족합니다";
 				_isClickAItem03						= !_isClickAItem03;
+				_isClickAItem04						= false;
 				LoadingPanel.SetActive(false);
 				_isGameRepeatOn						= false;
 				return;
