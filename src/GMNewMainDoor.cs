@@ -35,6 +35,10 @@ public class GMNewMainDoor : MonoBehaviour {
 			CancelInvoke("CheckGoogleCloudMessageService");
 			StartCoroutine(UserGCMRegIDUpdate());
 		}
+		else if (!TouchScreenImg.activeSelf) {
+			LoadingPanel.SetActive (false);
+			TouchScreenImg.SetActive (true);
+		}
 	}
 
 
