@@ -602,6 +602,7 @@ public class GMNewPet : MonoBehaviour {
                         //합성-합성팻 카운트되돌리기
                         CombinPetCntReturn(_petCombinIndex[i]);
                         _petCombinGold[i] = 0;
+                        _petCombinProb[i] = 0;
                         _petCombinLevel[i] = "";
                         _petCombinIndex[i] = 0;
                         MessageLB.text = "팻 합성 골드가 부족합니다";
