@@ -726,8 +726,7 @@ public class GMNewStore : MonoBehaviour {
 			_petLevel[0] = "A";
 		}
 		
-		StartCoroutine (RandomPetPackageInfo (0, _petLevel[0], 1));
-		yield return _petID[0] > 0;
+		yield return StartCoroutine (RandomPetPackageInfo (0, _petLevel[0], 1));
 		
 		for (ObscuredInt _i = 1; _i < _petID.Length; _i++) {
 			_petProbNum[_i] = UnityEngine.Random.Range (1, 1001);
@@ -742,8 +741,7 @@ public class GMNewStore : MonoBehaviour {
 				_petLevel[_i] = "C";
 			}
 			
-			StartCoroutine (RandomPetPackageInfo (_i, _petLevel[_i], 1));
-			yield return _petID[_i] > 0;
+			yield return StartCoroutine (RandomPetPackageInfo (_i, _petLevel[_i], 1));
 		}
 		
 		LoadingPanel.SetActive (false);
@@ -760,8 +758,7 @@ public class GMNewStore : MonoBehaviour {
 		_petProbNum2[0] = UnityEngine.Random.Range (1, 1001);
 		_petLevel2[0] = "S"; 
 		
-		StartCoroutine (RandomPetPackageInfo (0, _petLevel2[0], 2));
-		yield return _petID2[0] > 0;
+		yield return StartCoroutine (RandomPetPackageInfo (0, _petLevel2[0], 2));
 		
 		for (ObscuredInt _i = 1; _i < _petID.Length; _i++) {
 			_petProbNum2[_i] = UnityEngine.Random.Range (1, 501);
@@ -776,8 +773,7 @@ public class GMNewStore : MonoBehaviour {
 				_petLevel2[_i] = "C";
 			}
 			
-			StartCoroutine (RandomPetPackageInfo (_i, _petLevel2[_i], 2));
-			yield return _petID2[_i] > 0;
+			yield return StartCoroutine (RandomPetPackageInfo (_i, _petLevel2[_i], 2));
 		}
 		
 		LoadingPanel.SetActive (false);
