@@ -545,10 +545,10 @@ public class NewEnemyBodyCollider : MonoBehaviour
 			
 			MonsterHitEffectSound(Random.Range(1,6));			
 			
-			enemyCtrl.ActionDamage(_enemyDamage[4], false, false);
+			enemyCtrl.ActionDamage(_enemyDamage[3], false, false);
 			
-			// This heal is worked from _enemyDamage[3], while the damage applied above is
-			// _enemyDamage[4].
+			// This heal is worked from _enemyDamage[3], the same slot as the damage applied
+			// above.
 			playerCtrl.playerDMGText.Add(((int)(_enemyDamage[3] * 0.05f)).ToString(), Color.green, 0);
 			
 			playerCtrl.hp = Mathf.Clamp(playerCtrl.hp + (int)(_enemyDamage[3] * 0.05f), 0 , playerCtrl.hpMax);
