@@ -73,9 +73,9 @@ public class NewEnemyMain_Wolf : NewEnemyMain {
                 }
 				break;
             case NewENEMYAISTS.RETURNTODOGPILE://巣に戻る
-                // This is the opposite test from RUNTOPLAYER: here a true result ends the trip. It
+                // This is the same test as RUNTOPLAYER: a false result ends the trip. It
                 // bites only if the player is under 2 away.
-                if( enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
+                if( !enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
                 {
                     if( GetDistanePlayer() < 2.0f )
                         Attack_A();
