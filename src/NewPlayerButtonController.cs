@@ -235,18 +235,18 @@ public class NewPlayerButtonController : MonoBehaviour {
             // Decrement comes after ActionItem, so the count shown is the one remaining after this
             // use; e.g. 3 becomes 2.
             GMNewItemSelect._newSelectedItemNums [0]--;
-            // Not reached when the count was already 0: that path only shows the blind and reports
-            // the use, and never decrements.
+            // Not reached when the count was already 0: that path only shows the blind and never
+            // decrements.
             Item1NumLB.text = GMNewItemSelect._newSelectedItemNums [0].ToString( );
         }
         else {
             // A play time of 0 takes the else branch of ItemDelayTime, which only turns the blind
             // on and leaves it on.
             StartCoroutine ( ItemDelayTime ( 1, 0 ) );
+            return;
         }
 
-        // Runs on every click past the jump check, even when the count was already 0 and no item
-        // was used, so the server is told about each press.
+        // Runs only when an item was used above, so the server is told about each use.
         StartCoroutine( UserItemUsed(GMNewItemSelect._newSelectedItemIDs [0]) );
     }
 
@@ -275,6 +275,7 @@ public class NewPlayerButtonController : MonoBehaviour {
         }
         else {
             StartCoroutine ( ItemDelayTime ( 2, 0 ) );
+            return;
         }
 
         StartCoroutine( UserItemUsed(GMNewItemSelect._newSelectedItemIDs [1]) );
@@ -305,6 +306,7 @@ public class NewPlayerButtonController : MonoBehaviour {
         }
         else {
             StartCoroutine ( ItemDelayTime ( 3, 0 ) );
+            return;
         }
 
         StartCoroutine( UserItemUsed(GMNewItemSelect._newSelectedItemIDs [2]) );
@@ -335,6 +337,7 @@ public class NewPlayerButtonController : MonoBehaviour {
         }
         else {
             StartCoroutine ( ItemDelayTime ( 4, 0 ) );
+            return;
         }
 
         StartCoroutine( UserItemUsed(GMNewItemSelect._newSelectedItemIDs [3]) );
