@@ -49,9 +49,9 @@ public class NewPlayerSkill_01_05_Book : MonoBehaviour {
 	public void ActionFire4 () {
 		Transform attackPoint = this.transform.Find("AttackPoint");
 		GameObject go = Instantiate(fireObjectList[4], attackPoint.position, Quaternion.identity) as GameObject;
-		// This takes its facing from the attack point's own local scale and not from the
-		// character, so the attack point's x scale decides the direction.
-		go.transform.localScale = new Vector3(attackPoint.localScale.x, 1f, 1f);
+		// This takes its facing from the character's x scale, like the other skills, so the
+		// character's x scale decides the direction.
+		go.transform.localScale = new Vector3(this.transform.localScale.x, 1f, 1f);
 		go.GetComponent<NewFireBullet_Book>().ownwer = this.transform;
 	}
 
