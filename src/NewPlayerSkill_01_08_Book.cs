@@ -56,7 +56,7 @@ public class NewPlayerSkill_01_08_Book : MonoBehaviour {
 	public void ActionFire4 () {
 		Transform attackPoint = this.transform.Find("AttackPoint");
 		GameObject go = Instantiate(fireObjectList[4], attackPoint.position, Quaternion.identity) as GameObject;
-		go.transform.localScale = new Vector3(attackPoint.localScale.x, 1f, 1f);
+		go.transform.localScale = new Vector3(this.transform.localScale.x, 1f, 1f);
 		go.transform.position = new Vector3(attackPoint.position.x, attackPoint.position.y + 1.0f, attackPoint.position.z);
 		go.GetComponent<NewFireBullet_Book>().ownwer = this.transform;
 	}
