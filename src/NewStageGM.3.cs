@@ -176,9 +176,9 @@ public partial class NewStageGM : MonoBehaviour {
 				
 				// Roll is 1 in N where N = (int)(1/prob); e.g. prob 0.25 gives Range(1,5), a
 				// 1-in-4 chance. Random.Range with int arguments excludes the upper bound, hence
-				// the +1. A prob of 0 divides by zero and throws; a prob above 1 gives Range(1,1),
+				// the +1. A prob of 0 never gives a bonus; a prob above 1 gives Range(1,1),
 				// which always returns 1.
-				if(Random.Range(1,(int)(1/_stageRewardProb[0])+1) == 1)
+				if(_stageRewardProb[0] != 0 && Random.Range(1,(int)(1/_stageRewardProb[0])+1) == 1)
 				{
 					// Bonus count is 1 to 3, since the upper bound 4 is excluded.
 					_stageRewardCnt3 = Random.Range(1,4);
@@ -190,7 +190,7 @@ public partial class NewStageGM : MonoBehaviour {
 					StageRewardCnt[2].text = _stageRewardCnt3.ToString();
 				}
 				
-				if(Random.Range(1,(int)(1/_stageRewardProb[1])+1) == 1)
+				if(_stageRewardProb[1] != 0 && Random.Range(1,(int)(1/_stageRewardProb[1])+1) == 1)
 				{
 					_stageRewardCnt4 = Random.Range(1,4);
 					StageRewardCnt[3].text = _stageRewardCnt4.ToString();
