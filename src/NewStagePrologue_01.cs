@@ -91,7 +91,7 @@ public class NewStagePrologue_01 : MonoBehaviour {
                 LoadingPanel.SetActive (false);
             } else {
                 // The start time is recorded only when the duplicate-login check returns 1. On any
-                // other outcome _startTime stays null, and that is what StoryStageReward sends.
+                // other outcome _startTime stays null, and StoryStageReward sends an empty value.
                 DateToString14 (DateTime.Now.ToString ("s"), true); //스토리 starttime기록
                 LoadingPanel.SetActive (false);
             }
@@ -281,7 +281,7 @@ public class NewStagePrologue_01 : MonoBehaviour {
         _form.AddField ("id", GMNewHome._googleID);
         _form.AddField ("char_id", GMNewHome._selectedPlayerKind);
         _form.AddField ("story_id", GMStoryStageSelect._storyID);
-        _form.AddField ("start_time", _startTime);
+        _form.AddField ("start_time", _startTime ?? string.Empty);
         _form.AddField ("end_time", _endTime);
         _form.AddField ("play_time", _playTime);
 
