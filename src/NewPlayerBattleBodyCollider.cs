@@ -569,8 +569,8 @@ public class NewPlayerBattleBodyCollider : MonoBehaviour {
 			
 			battlePlayerCtrl.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.up * 25;
 			MonsterHitEffectSound(Random.Range(1, 6));
-			// Damage uses the skill 4 value, but the heal below is 5% of the skill 3 value.
-			battlePlayerCtrl.ActionDamage(_battlePlayerDamage[4]);
+			// Damage uses the skill 3 value, and the heal below is 5% of it.
+			battlePlayerCtrl.ActionDamage(_battlePlayerDamage[3]);
 			
 			playerCtrl.playerDMGText.Add(((int)(_battlePlayerDamage[3] * 0.05f)).ToString(), Color.green);
 			playerCtrl.hp = Mathf.Clamp(playerCtrl.hp + (int)(_battlePlayerDamage[3] * 0.05f), 0, playerCtrl.hpMax);

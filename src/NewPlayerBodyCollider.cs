@@ -841,10 +841,9 @@ public class NewPlayerBodyCollider : MonoBehaviour
 				playerCtrl.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.up * 25.0f;
 				
 				MonsterHitEffectSound(UnityEngine.Random.Range(1, 6));
-				playerCtrl.ActionDamage(_playerDamage[4]);
+				playerCtrl.ActionDamage(_playerDamage[3]);
 				
-				// This heal is computed from slot 3 damage while the hit itself deals slot 4
-				// damage.
+				// This heal is computed from slot 3 damage, the same slot as the hit itself.
 				battlePlayerCtrl.playerDMGText.Add(((int)(_playerDamage[3] * 0.05f)).ToString(), Color.green, 0f);
 				battlePlayerCtrl.hp = Mathf.Clamp(battlePlayerCtrl.hp + (int)(_playerDamage[3] * 0.05f), 0, battlePlayerCtrl.hpMax);
 				newStageGM.BattleHPDisplay(battlePlayerCtrl.hp, battlePlayerCtrl.hpMax);
