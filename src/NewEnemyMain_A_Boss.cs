@@ -111,7 +111,7 @@ public class NewEnemyMain_A_Boss : NewEnemyMain
                     SetAIState(NewENEMYAISTS.ACTIONSELECT, 1.0f);
                 break;
             case NewENEMYAISTS.RETURNTODOGPILE:
-                if (enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
+                if (!enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
                 {
                     if (GetDistanePlayer() < 2.0f)
                         Attack_A();

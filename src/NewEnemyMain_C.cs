@@ -91,7 +91,7 @@ public class NewEnemyMain_C : NewEnemyMain
             // 返回狗堆
             case NewENEMYAISTS.RETURNTODOGPILE:
                 // 趋近到狗堆身边2米
-                if (enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
+                if (!enemyCtrl.ActionMoveToNear(dogPile, 2.0f))
                 {
                     // 如果距离玩家小于2米就发起攻击
                     if (GetDistanePlayer() < 2)
