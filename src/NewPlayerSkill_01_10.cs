@@ -73,9 +73,7 @@ public class NewPlayerSkill_01_10 : MonoBehaviour
 
         var Clone_Bullet = Instantiate(fireObjectList[3], tr.position, Quaternion.identity) as GameObject;
         Clone_Bullet.transform.parent = newStageGM.WeaponLocation;
-        // The x scale here comes from the attack point's own scale, not the character's, so facing
-        // follows whatever scale that child has.
-        Clone_Bullet.transform.localScale = new Vector3(tr.localScale.x, 1, 1);
+        Clone_Bullet.transform.localScale = new Vector3(transform.localScale.x, 1, 1);
 
         Clone_Bullet.GetComponent<NewFireBullet>().ownwer = transform;
     }

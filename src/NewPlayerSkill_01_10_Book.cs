@@ -37,8 +37,7 @@ public class NewPlayerSkill_01_10_Book : MonoBehaviour {
 	public void ActionFire3 () {
 		Transform attackPoint = this.transform.Find("AttackPoint");
 		GameObject go = Instantiate(fireObjectList[3], attackPoint.position, Quaternion.identity) as GameObject;
-		// Facing comes from the attack point's x scale and not from the character.
-		go.transform.localScale = new Vector3(attackPoint.localScale.x, 1f, 1f);
+		go.transform.localScale = new Vector3(this.transform.localScale.x, 1f, 1f);
 		go.GetComponent<NewFireBullet_Book>().ownwer = this.transform;
 	}
 	
