@@ -169,6 +169,12 @@ public class ModesTests
         Assert.Equal("500_BattleRank", play.Scene);
         Assert.True(Play.Shown("BattleCharSelectPanel"));
         Assert.Equal("불꽃마녀", Play.Label("BattleNameLB"));
+        // closed, the panel stays closed and no further action point is spent until the player asks again
+        int spent = Sent("WFAN_UserActionDown_U").Length;
+        play.Run("tap ClickBattleCharSelectClose", "wait 3");
+        Assert.False(Play.Shown("BattleCharSelectPanel"));
+        Assert.Equal(spent, Sent("WFAN_UserActionDown_U").Length);
+        play.Run("tap ClickBattleCharSelect", "wait 3");
         // a duel left to the opponent (auto play off, the player idle) is lost; back goes to the lobby
         play.Run("tap ClickBattleStartBtn", "wait 6", "tap ClickAutoAttackBtn");
         Assert.Equal("BattleResultPanel", Until(play, 120, "BattleResultPanel"));

@@ -152,6 +152,19 @@ public class SelectTests
         Loads(play, play.Run("tap ClickPlay", "wait 2"), "202_Stage");
     }
 
+    // Buffs kept from the last play are bought again on entry; the first one that the gold can't pay drops the rest.
+    [Fact]
+    public void KeptBuffsThatTheGoldCannotPayAreDropped()
+    {
+        using var play = Start(UserWith(1000, 10));
+        GMNewItemSelect._isClickAItem01 = GMNewItemSelect._isClickAItem02 = true;
+        play.Run("tap GotoStageMainMap", "wait 2", "touch Archer", "wait 3", "tap 01_04 OnClick", "wait 3");
+        Assert.Equal("골드가 부족합니다", Play.Label("AItemDescLB"));
+        Assert.Equal("1,000", Play.Label("GoldLB"));
+        Loads(play, play.Run("tap ClickPlay", "wait 3"), "202_Stage");
+        Assert.False(Play.Shown("Aitems[0]") || Play.Shown("Aitems[1]"));
+    }
+
     [Fact]
     public void TowerRanksChargesSlotsAndStartsAsSet()
     {

@@ -105,6 +105,16 @@ public class StageTests
     }
 
     [Fact]
+    public void ARewardWithNoChanceIsNeverRolled()
+    {
+        using var play = Loadout(new() { ["WFAN_StageOneInfo_S"] = "{\"UserInfo\":[{\"stage_title\":\"아마존 1-1\",\"stage_reward_kind1\":1,\"stage_reward_kind2\":5,\"stage_reward_kind3\":6,\"stage_reward_kind4\":6,\"stage_reward_img1\":\"S_001\",\"stage_reward_img2\":\"I_003\",\"stage_reward_img3\":\"M_012\",\"stage_reward_img4\":\"M_074\",\"stage_reward_cnt1\":500,\"stage_reward_cnt2\":2,\"stage_reward_prob3\":\"0\",\"stage_reward_prob4\":\"0\"}]}" });
+        play.Run("wait 1");
+        Assert.Equal("0", Play.Label("StageRewardCnt[2]"));
+        Assert.Equal("0", Play.Label("StageRewardCnt[3]"));
+        Assert.False(Play.Shown("LoadingPanel"));
+    }
+
+    [Fact]
     public void AutoPlayFightsAloneAndRepeats()
     {
         using var play = Loadout(null, "01_01", true, "tap ClickGameRepeatBtn");
@@ -158,7 +168,7 @@ public class StageTests
         Assert.False(Play.Shown("Item3NumLB"));
         Assert.True(Play.Shown("Item3Blind"));
         Assert.Equal("1", Play.Label("Item4NumLB"));
-        play.Run("wait 21");
+        play.Run("wait 21", "tap Item3BtnClick", "wait 0.1");   // none left: nothing is used
         Assert.False(Play.Shown("Item1Blind"));
         Assert.True(Play.Shown("Item3Blind"));
         Assert.Equal(new[] { "1", "2", "3", "4" }, Sent("WFAN_ItemUsed_U").Select(r => r.Split("item_id=")[1]).OrderBy(n => n));
