@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: the book's skill preview (24_NewBookSkill) and the story prologue (102_StoryStage01_01).
+// The book's skill preview (24_NewBookSkill) and the story prologue (102_StoryStage01_01).
 public class BookSkillTests
 {
     static string State() =>
@@ -67,7 +67,7 @@ public class BookSkillTests
         Assert.Equal("20_NewBook", play.Scene);
     }
 
-    // Issue 18: the book hands the chosen weapon (the mage's third) on to the preview, which fires that weapon's skill.
+    // The book hands the chosen weapon (the mage's third) on to the preview, which fires that weapon's skill.
     [Fact]
     public void SkillPreviewPutsUpTheWeaponHandedOn()
     {
@@ -79,7 +79,7 @@ public class BookSkillTests
         Assert.NotNull(Player().GetComponent<NewPlayerSkill_02_03_Book>());
 
         // Its second skill puts strikes 4, 8 and 12 ahead, half a second apart (the archer's first weapon fires one
-        // shot); the second stands over the training enemy and hits it (issue 21).
+        // shot); the second stands over the training enemy and hits it.
         play.Run("tap AttackSkill_02", "wait 1.2");
         Assert.True(Count("PlayerStrike2(Clone)") == 2 && Hit());
     }

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The story, daily, challenge tower and duel fights (issue 12), each from the start to its result and its buttons,
+// The story, daily, challenge tower and duel fights, each from the start to its result and its buttons,
 // and the duel's critical and combo rules.
 public class ModesTests
 {
@@ -187,7 +187,7 @@ public class ModesTests
     }
 
     // The player's death hides the pets' shots (tags PetAttackWeapon, BattlePetAttackWeapon), so the player's pet
-    // cannot kill the opponent afterwards and turn the loss into a win (issue 17).
+    // cannot kill the opponent afterwards and turn the loss into a win.
     [Fact]
     public void ALostDuelStaysLost()
     {

@@ -228,7 +228,7 @@ public class StageTests
         Assert.EndsWith("pet_level=C", Sent("WFAN_RewardPetInfo_S").Single());
     }
 
-    // Issue 21: the mage's skill 2 puts three strikes 4, 8 and 12 ahead and 2.8 up; each hurts the monster (size 1)
+    // The mage's skill 2 puts three strikes 4, 8 and 12 ahead and 2.8 up; each hurts the monster (size 1)
     // standing below it, and ends on its own.
     [Fact]
     public void MageStrikesHurtWhatStandsBelowThemAndEnd()
