@@ -112,10 +112,10 @@ public class NewPlayerBattleController : NewBaseCharacterController
     {
         base.Awake();
         this.newStageGM = GameObject.FindGameObjectWithTag("GameController").GetComponent<NewStageGM>();
-        GameObject gameObject = NGUITools.AddChild(HUDRoot.go, this.PlayerHUDText);
-        gameObject.name = "PlayerHUDText";
-        this.playerDMGText = gameObject.GetComponentInChildren<HUDText>();
-        UIFollowTarget uifollowTarget = gameObject.AddComponent<UIFollowTarget>();
+        GameObject tempPlayerHUDText = NGUITools.AddChild(HUDRoot.go, this.PlayerHUDText);
+        tempPlayerHUDText.name = "PlayerHUDText";
+        this.playerDMGText = tempPlayerHUDText.GetComponentInChildren<HUDText>();
+        UIFollowTarget uifollowTarget = tempPlayerHUDText.AddComponent<UIFollowTarget>();
         uifollowTarget.target = base.transform.FindChild("HUDTarget").transform;
     }
 
@@ -212,17 +212,17 @@ public class NewPlayerBattleController : NewBaseCharacterController
         {
             return;
         }
-        float dir = this.dir;
+        float preDir = this.dir;
         this.breakEnabled = false;
-        float num = Mathf.Clamp(Mathf.Abs(n), -1f, 1f);
+        float clampN = Mathf.Clamp(Mathf.Abs(n), -1f, 1f);
         if (this.grounded)
         {
-            this.animator.SetFloat("MoveSpeed", num);
+            this.animator.SetFloat("MoveSpeed", clampN);
         }
         if (n != 0f)
         {
             this.dir = Mathf.Sign(n);
-            this.speedVx = this.initSpeed * num * this.dir;
+            this.speedVx = this.initSpeed * clampN * this.dir;
         }
         else
         {
@@ -232,7 +232,7 @@ public class NewPlayerBattleController : NewBaseCharacterController
             this.animator.SetTrigger("Idle");
         }
         // Reversing direction also re-enables braking.
-        if (dir != this.dir)
+        if (preDir != this.dir)
         {
             this.breakEnabled = true;
         }
@@ -311,52 +311,51 @@ public class NewPlayerBattleController : NewBaseCharacterController
         {
             return;
         }
-        Transform transform = base.transform;
         // Needs at least one entry in itemObjectList. The effect spawns 2.5 units above the
         // fighter and is parented to it, so it moves with the fighter.
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.itemObjectList[0]);
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.position = transform.position + new Vector3(0f, 2.5f, 0f);
-        ObscuredInt rhs = 0;
-        ObscuredInt[] array = new ObscuredInt[] {
+        GameObject item_heart = UnityEngine.Object.Instantiate<GameObject>(this.itemObjectList[0]);
+        item_heart.transform.parent = base.transform;
+        item_heart.transform.position = base.transform.position + new Vector3(0f, 2.5f, 0f);
+        ObscuredInt _heal_value = 0;
+        ObscuredInt[] _heal_value_count = new ObscuredInt[] {
 			0,
 			0,
 			0
 		};
         if (newStageGM.battle_pet_func_id >= 21 && newStageGM.battle_pet_func_id <= 24)
         {
-            rhs += 1;
-            array[0] = 1;
+            _heal_value += 1;
+            _heal_value_count[0] = 1;
         }
         if (newStageGM.battle_pet_func_id2 >= 21 && newStageGM.battle_pet_func_id2 <= 24)
         {
-            rhs += 1;
-            array[1] = 1;
+            _heal_value += 1;
+            _heal_value_count[1] = 1;
         }
         if (newStageGM.battle_pet_func_id3 >= 21 && newStageGM.battle_pet_func_id3 <= 24)
         {
-            rhs += 1;
-            array[2] = 1;
+            _heal_value += 1;
+            _heal_value_count[2] = 1;
         }
-        ObscuredInt obscuredInt = 0;
-        if (rhs > 0)
+        ObscuredInt _after_heal_value = 0;
+        if (_heal_value > 0)
         {
-            if (array[0].Equals(1))
+            if (_heal_value_count[0].Equals(1))
             {
-                obscuredInt += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value) / 100f));
+                _after_heal_value += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value) / 100f));
             }
-            if (array[1].Equals(1))
+            if (_heal_value_count[1].Equals(1))
             {
-                obscuredInt += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value2) / 100f));
+                _after_heal_value += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value2) / 100f));
             }
-            if (array[2].Equals(1))
+            if (_heal_value_count[2].Equals(1))
             {
-                obscuredInt += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value3) / 100f));
+                _after_heal_value += (int)(this.hpMax * (Convert.ToSingle((string)newStageGM.battle_pet_func_value3) / 100f));
             }
-            this.playerDMGText.Add("체력회복 +" + obscuredInt.ToString(), Color.green, 0f);
+            this.playerDMGText.Add("체력회복 +" + _after_heal_value.ToString(), Color.green, 0f);
             // The result stays within 0..hpMax. The HP display is refreshed below even when no
             // heal slot matched.
-            this.hp = Mathf.Clamp(this.hp + obscuredInt, 0, this.hpMax);
+            this.hp = Mathf.Clamp(this.hp + _after_heal_value, 0, this.hpMax);
         }
         this.newStageGM.BattleHPDisplay(this.hp, this.hpMax);
     }
@@ -400,40 +399,40 @@ public class NewPlayerBattleController : NewBaseCharacterController
             this.speedVx = 0f;
             base.GetComponent<Rigidbody2D>().gravityScale = this.gravityScale;
         }
-        ObscuredInt rhs = 0;
-        ObscuredInt[] array = new ObscuredInt[] {
+        ObscuredInt _heal_value = 0;
+        ObscuredInt[] _heal_value_count = new ObscuredInt[] {
 			0,
 			0,
 			0
 		};
         if (newStageGM.battle_pet_func_id >= 17 && newStageGM.battle_pet_func_id <= 20)
         {
-            rhs += 1;
-            array[0] = 1;
+            _heal_value += 1;
+            _heal_value_count[0] = 1;
         }
         if (newStageGM.battle_pet_func_id2 >= 17 && newStageGM.battle_pet_func_id2 <= 20)
         {
-            rhs += 1;
-            array[1] = 1;
+            _heal_value += 1;
+            _heal_value_count[1] = 1;
         }
         if (newStageGM.battle_pet_func_id3 >= 17 && newStageGM.battle_pet_func_id3 <= 20)
         {
-            rhs += 1;
-            array[2] = 1;
+            _heal_value += 1;
+            _heal_value_count[2] = 1;
         }
         // Reductions compound in slot order and each cut is truncated: 100 damage with 10% then
         // 20% gives 100 - 10 = 90, then 90 - 18 = 72.
-        if (rhs > 0)
+        if (_heal_value > 0)
         {
-            if (array[0].Equals(1))
+            if (_heal_value_count[0].Equals(1))
             {
                 damage -= (int)(Convert.ToSingle(damage) * (Convert.ToSingle((string)newStageGM.battle_pet_func_value) / 100f));
             }
-            if (array[1].Equals(1))
+            if (_heal_value_count[1].Equals(1))
             {
                 damage -= (int)(Convert.ToSingle(damage) * (Convert.ToSingle((string)newStageGM.battle_pet_func_value2) / 100f));
             }
-            if (array[2].Equals(1))
+            if (_heal_value_count[2].Equals(1))
             {
                 damage -= (int)(Convert.ToSingle(damage) * (Convert.ToSingle((string)newStageGM.battle_pet_func_value3) / 100f));
             }
