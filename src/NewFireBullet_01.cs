@@ -64,23 +64,23 @@ public class NewFireBullet_01 : NewFireBullet {
 					homingRotate = Quaternion.LookRotation(posTarget - transform.position);
 				}
 
-				Vector3 eulerAngles = homingRotate * Vector3.forward * speed;
-				Vector3 velocity = Quaternion.Euler(0, 0, angle) * eulerAngles;
+				Vector3 direction = homingRotate * Vector3.forward * speed;
+				Vector3 velocity = Quaternion.Euler(0, 0, angle) * direction;
 				GetComponent<Rigidbody2D>().velocity = velocity;
 				break;
 			case NEWFIREBULLET.HOMING_Z:	//z축 유도탄
 				if(homing)
 				{
-					float a = Mathf.Atan2( posTarget.y - transform.position.y, posTarget.x - transform.position.x ) * Mathf.Rad2Deg;
-					// b is the signed shortest gap, from -180 to 180. With homingAngleV 90 and a
+					float angleToTarget = Mathf.Atan2( posTarget.y - transform.position.y, posTarget.x - transform.position.x ) * Mathf.Rad2Deg;
+					// angleDelta is the signed shortest gap, from -180 to 180. With homingAngleV 90 and a
 					// step of 0.02 s, the bullet turns 1.8° per step. A gap smaller than the step
 					// is left as it is.
-					float b = Mathf.DeltaAngle(a ,homingAngle);
+					float angleDelta = Mathf.DeltaAngle(angleToTarget ,homingAngle);
 
 					float homingAngleValue = homingAngleV * Time.fixedDeltaTime;
-					if(Mathf.Abs(b) >= homingAngleValue)
+					if(Mathf.Abs(angleDelta) >= homingAngleValue)
 					{
-						homingAngle += b < 0 ? homingAngleValue : -homingAngleValue;
+						homingAngle += angleDelta < 0 ? homingAngleValue : -homingAngleValue;
 					}
 
 					// The turn rate rises by homingAngleA every second, so late turns are sharper.
