@@ -41,10 +41,10 @@ public class GMNewIntro : MonoBehaviour {
 	void Start(){
         if (NewSaveData.LoadOption()){
             if (NewSaveData._psiDisplayOffProtect == 1){
-                Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;     // 화면 자동 어두워짐 방지
+                Screen.sleepTimeout = SleepTimeout.NeverSleep;     // 화면 자동 어두워짐 방지
             }
         }else{
-            Screen.sleepTimeout = (int)SleepTimeout.NeverSleep; 
+            Screen.sleepTimeout = SleepTimeout.NeverSleep; 
         }
 
         StartCoroutine(VersionCheck("WFAN"));

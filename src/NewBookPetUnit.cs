@@ -37,7 +37,7 @@ public class NewBookPetUnit : MonoBehaviour {
         _petLevel = _tempPetLevel;
         // The sprite name gets an "_Img" suffix, so a pet image "A" must exist in the atlas as
         // "A_Img".
-        _petImgName = ((string)string.Format("{0}_Img", _tempPetImgName));
+        _petImgName = string.Format("{0}_Img", _tempPetImgName);
         _petName = _tempPetName;
         _petMoveKind = _tempPetMoveKind;
         _petKind2Name = _tempPetKInd2Name;

@@ -21,7 +21,7 @@ public class NewFriendUnit1 : MonoBehaviour {
 	public void ItemSetting(string _tempFriendID, int _tempFriendCharID, string _tempFriendLevel, string _temFriendName){
 		_friendID = _tempFriendID;
 		// An ID outside 1 to 3 keeps the previous sprite name, or null on the first call.
-		switch((int)_tempFriendCharID){
+		switch(_tempFriendCharID){
 		case 1:
 			_friendImgName = "Play_Char_01";
 			break;

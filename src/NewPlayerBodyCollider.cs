@@ -120,7 +120,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 		}
 		else
 		{
-			_playerDamage[0] = ((int)(_battlePlayerAckN - _playerDef) / 2) + (_battlePlayerAckN / 8);
+			_playerDamage[0] = ((_battlePlayerAckN - _playerDef) / 2) + (_battlePlayerAckN / 8);
 		}
 
 		if(_battlePlayerAckS1 <= _playerDef)
@@ -129,7 +129,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 		}
 		else
 		{
-			_playerDamage[1] = ((int)(_battlePlayerAckS1 - _playerDef) / 2) + (_battlePlayerAckS1 / 8);
+			_playerDamage[1] = ((_battlePlayerAckS1 - _playerDef) / 2) + (_battlePlayerAckS1 / 8);
 		}
 
 		if(_battlePlayerAckS2 <= _playerDef)
@@ -138,7 +138,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 		}
 		else
 		{
-			_playerDamage[2] = ((int)(_battlePlayerAckS2 - _playerDef) / 2) + (_battlePlayerAckS2 / 8);
+			_playerDamage[2] = ((_battlePlayerAckS2 - _playerDef) / 2) + (_battlePlayerAckS2 / 8);
 		}
 
 		if(_battlePlayerAckS3 <= _playerDef)
@@ -147,7 +147,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 		}
 		else
 		{
-			_playerDamage[3] = ((int)(_battlePlayerAckS3 - _playerDef) / 2) + (_battlePlayerAckS3 / 8);
+			_playerDamage[3] = ((_battlePlayerAckS3 - _playerDef) / 2) + (_battlePlayerAckS3 / 8);
 		}
 
 		if(_battlePlayerAckS4 <= _playerDef)
@@ -156,7 +156,7 @@ public class NewPlayerBodyCollider : MonoBehaviour
 		}
 		else
 		{
-			_playerDamage[4] = ((int)(_battlePlayerAckS4 - _playerDef) / 2) + (_battlePlayerAckS4 / 8);
+			_playerDamage[4] = ((_battlePlayerAckS4 - _playerDef) / 2) + (_battlePlayerAckS4 / 8);
 		}
 	}
 
@@ -456,11 +456,11 @@ public class NewPlayerBodyCollider : MonoBehaviour
 					//몬스터 공격력, 플레이어 방어력에 기반한 실제 입히는 데미지
 					if(_damage4 <= _playerDef)
 					{
-						_damage4_1 = (int)(_damage4 / 8);
+						_damage4_1 = _damage4 / 8;
 					}
 					else
 					{
-						_damage4_1 = (int)(((_damage4 - _playerDef) / 2) + (_damage4 / 8));
+						_damage4_1 = ((_damage4 - _playerDef) / 2) + (_damage4 / 8);
 					}
 					#endregion
 					

@@ -580,7 +580,7 @@ public class NewPlayerController : NewBaseCharacterController
 		// The death path runs only when SetHP returns true. Vibration needs the saved setting to
 		// be exactly 1.
 		if (SetHP (hp - damage, hpMax)) {
-			if( (int)NewSaveData._psiVibration == (int)1 ){
+			if( (int)NewSaveData._psiVibration == 1 ){
 				Handheld.Vibrate ();
 			}
 
