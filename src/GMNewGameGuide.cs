@@ -219,15 +219,15 @@ public class GMNewGameGuide : MonoBehaviour
 		
 		switch(GMNewHome._selectedPlayerKind)
 		{
-		case 1:
-			GMNewStageMainMap._psiStageKind = 1;
+		case GMNewHome.PlayerKind.CA:
+			GMNewStageMainMap._psiStageKind = GMNewStageMainMap.StageKind.CA;
 			break;
 			
-		case 2:
-			GMNewStageMainMap._psiStageKind = 2;
+		case GMNewHome.PlayerKind.CM:
+			GMNewStageMainMap._psiStageKind = GMNewStageMainMap.StageKind.CM;
 			break;
-		case 3:
-			GMNewStageMainMap._psiStageKind = 3;
+		case GMNewHome.PlayerKind.CK:
+			GMNewStageMainMap._psiStageKind = GMNewStageMainMap.StageKind.CK;
 			break;
 		}
 

@@ -432,7 +432,7 @@ public class GMNewHome : MonoBehaviour
                 case "Player01":
                     PeltaTixSound.instance.ESE_CA_CLICK.Play();
 
-                    _selectedPlayerKind = 1;
+                    _selectedPlayerKind = PlayerKind.CA;
                     GameBG[0].SetActive(true);
                     StoryTitleLB.text = "궁수 스토리";
 
@@ -441,7 +441,7 @@ public class GMNewHome : MonoBehaviour
                 case "Player02":
                     PeltaTixSound.instance.ESE_CM_CLICK.Play();
 
-                    _selectedPlayerKind = 2;
+                    _selectedPlayerKind = PlayerKind.CM;
                     GameBG[1].SetActive(true);
                     StoryTitleLB.text = "법사 스토리";
 
@@ -450,7 +450,7 @@ public class GMNewHome : MonoBehaviour
                 case "Player03":
                     PeltaTixSound.instance.ESE_CK_CLICK.Play();
 
-                    _selectedPlayerKind = 3;
+                    _selectedPlayerKind = PlayerKind.CK;
                     GameBG[2].SetActive(true);
                     StoryTitleLB.text = "기사 스토리";
 
@@ -463,17 +463,17 @@ public class GMNewHome : MonoBehaviour
         {
             switch (_selectedPlayerKind)
             {
-                case 1:
+                case PlayerKind.CA:
                     GameBG[0].SetActive(true);
                     StoryTitleLB.text = "궁수 스토리";
                     break;
 
-                case 2:
+                case PlayerKind.CM:
                     GameBG[1].SetActive(true);
                     StoryTitleLB.text = "법사 스토리";
                     break;
 
-                case 3:
+                case PlayerKind.CK:
                     GameBG[2].SetActive(true);
                     StoryTitleLB.text = "기사 스토리";
                     break;
@@ -546,9 +546,9 @@ public class GMNewHome : MonoBehaviour
                 _selectedPlayerWeapon = Convert.ToInt32(_User["weapon_id"].ToString()); // 무기 종류
                 switch (_selectedPlayerKind)
                 {
-                    case 1: GamePlayer[_selectedPlayerWeapon - 1].SetActive(true); break;
-                    case 2: GamePlayer[9 + _selectedPlayerWeapon].SetActive(true); break;
-                    case 3: GamePlayer[19 + _selectedPlayerWeapon].SetActive(true); break;
+                    case PlayerKind.CA: GamePlayer[_selectedPlayerWeapon - 1].SetActive(true); break;
+                    case PlayerKind.CM: GamePlayer[9 + _selectedPlayerWeapon].SetActive(true); break;
+                    case PlayerKind.CK: GamePlayer[19 + _selectedPlayerWeapon].SetActive(true); break;
                 }
 
                 LoadingPanel.SetActive(false);

@@ -30,7 +30,7 @@ public class GMNewStageMainMap : MonoBehaviour
 
 	void Awake()
 	{
-		_psiStageKind = 0;
+		_psiStageKind = StageKind.NON;
 	}
 
 	// Use this for initialization
@@ -114,15 +114,15 @@ public class GMNewStageMainMap : MonoBehaviour
 				switch(hit.collider.tag)
 				{
 				case "Archer":
-					_psiStageKind = 1;
+					_psiStageKind = StageKind.CA;
 					StartCoroutine(GotoStageKind());
 					break;
 				case "Magic":
-					_psiStageKind = 2;
+					_psiStageKind = StageKind.CM;
 					StartCoroutine(GotoStageKind());
 					break;
 				case "Knight":
-					_psiStageKind = 3;
+					_psiStageKind = StageKind.CK;
 					StartCoroutine(GotoStageKind());
 					break;
 				case "UnLimitUnit":

@@ -68,9 +68,9 @@ public class GMNewStageSelect : MonoBehaviour
 		// Kinds 0 and 4 have no case, so the title label keeps the text it already has.
 		switch(GMNewStageMainMap._psiStageKind)
 		{
-		case 1: StageTitleLB.text = "아마존"; break;
-		case 2: StageTitleLB.text = "파와산"; break;
-		case 3: StageTitleLB.text = "에베니르"; break;
+		case GMNewStageMainMap.StageKind.CA: StageTitleLB.text = "아마존"; break;
+		case GMNewStageMainMap.StageKind.CM: StageTitleLB.text = "파와산"; break;
+		case GMNewStageMainMap.StageKind.CK: StageTitleLB.text = "에베니르"; break;
 		}
 	}
 

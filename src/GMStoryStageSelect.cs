@@ -70,13 +70,13 @@ public class GMStoryStageSelect : MonoBehaviour {
         // Only kinds 1 to 3 set a title; any other value leaves the label as it was.
         switch (GMNewHome._selectedPlayerKind)
         {
-            case 1:
+            case GMNewHome.PlayerKind.CA:
                 StoryTitleLB.text = "론의\n모험";
                 break;
-            case 2:
+            case GMNewHome.PlayerKind.CM:
                 StoryTitleLB.text = "파이와르의\n모험";
                 break;
-            case 3:
+            case GMNewHome.PlayerKind.CK:
                 StoryTitleLB.text = "한스의\n모험";
                 break;
         }
@@ -319,15 +319,15 @@ public class GMStoryStageSelect : MonoBehaviour {
         LoadingPanel.SetActive(true);
         // Story 1 jumps straight to the character's own stage scene; any other story goes through
         // item selection first.
-        if( _storyID == 1 && GMNewHome._selectedPlayerKind == 1)
+        if( _storyID == 1 && GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CA)
         {
             SceneManager.LoadSceneAsync("102_StoryStage01_01");
         }
-        else if(_storyID == 1 && GMNewHome._selectedPlayerKind == 2)
+        else if(_storyID == 1 && GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CM)
         {
             SceneManager.LoadSceneAsync("102_StoryStage02_01");
         }
-        else if(_storyID == 1 && GMNewHome._selectedPlayerKind == 3)
+        else if(_storyID == 1 && GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CK)
         {
             SceneManager.LoadSceneAsync("102_StoryStage03_01");
         }

@@ -173,7 +173,7 @@ public class NewPlayerMain_02_01 : NewPlayerMain
             else if (!newPlayerButtonController.Attack4Blind.activeInHierarchy)
             {
                 // Both branches press skill 4 and start the same one second delay.
-                if (GMNewHome._selectedPlayerKind == 2 && GMNewHome._selectedPlayerWeapon == 10)
+                if (GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CM && GMNewHome._selectedPlayerWeapon == 10)
                 {
                     newPlayerButtonController.AttackSkill_04();
                     StartCoroutine(TimeDelay(1.0f));

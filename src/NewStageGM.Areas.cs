@@ -458,7 +458,7 @@ public partial class NewStageGM : MonoBehaviour {
 						yield return new WaitForSeconds(1);
 						PlayerCtrl.initSpeed = _playerCopySpeed;
 					}
-				} else if (GMNewHome._selectedPlayerKind == 1 || GMNewHome._selectedPlayerKind == 2 || GMNewHome._selectedPlayerKind == 3) {
+				} else if (GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CA || GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CM || GMNewHome._selectedPlayerKind == GMNewHome.PlayerKind.CK) {
 					float _playerCopySpeed = 0;
 					if (enemyObjIndex == 1 || enemyObjIndex == 3) {
 						_playerCopySpeed = PlayerCtrl.initSpeed;

@@ -456,9 +456,9 @@ public partial class NewStageGM : MonoBehaviour
 
 		switch (GMNewStageMainMap._psiStageKind)
 		{
-			case 1: GameInfoLB.text = "아마존지역 "; break;
-			case 2: GameInfoLB.text = "파와산지역 "; break;
-			case 3: GameInfoLB.text = "아베니르지역 "; break;
+			case GMNewStageMainMap.StageKind.CA: GameInfoLB.text = "아마존지역 "; break;
+			case GMNewStageMainMap.StageKind.CM: GameInfoLB.text = "파와산지역 "; break;
+			case GMNewStageMainMap.StageKind.CK: GameInfoLB.text = "아베니르지역 "; break;
 		}
 
 		switch (GMNewStageSelect._psiStageLevel)

@@ -155,13 +155,13 @@ public partial class NewStageGM : MonoBehaviour {
         // Stage kinds outside 1..3 leave the label text from the previous use untouched before the
         // level and id are appended.
         switch (GMNewStageMainMap._psiStageKind) {
-            case 1:
+            case GMNewStageMainMap.StageKind.CA:
                 GameInfoLB.text = "아마존지역 ";
                 break;
-            case 2:
+            case GMNewStageMainMap.StageKind.CM:
                 GameInfoLB.text = "파와산지역 ";
                 break;
-            case 3:
+            case GMNewStageMainMap.StageKind.CK:
                 GameInfoLB.text = "아베니르지역 ";
                 break;
         }
