@@ -488,7 +488,7 @@ public class NewPlayerController : NewBaseCharacterController
 		ObscuredInt _heal_value = 0;
 		ObscuredInt[] _heal_value_count = { 0, 0, 0 };
 		
-		// Pet ids 17 to 24... no: ids 17 to 20 reduce damage. The reductions run in order on the
+		// Pet ids 17 to 20 reduce damage. The reductions run in order on the
 		// already reduced value, so they compound. For example, 100 with 10 and 20 gives 90, then
 		// 72, not 70. Each step truncates.
 		if( (int)newStageGM.pet_func_id >= 17 && (int)newStageGM.pet_func_id <= 20 )
