@@ -20,7 +20,7 @@ public class NewPetController : NewBaseCharacterController
     private volatile bool atkInputEnabled;
     private volatile bool atkInputNow;
 
-    private float groundFriction;
+    private float groundFriction = 0.8f;
     [Range(0.1f, 100f)]
     public float initSpeed = 12;
     private bool breakEnabled = true;

@@ -73,7 +73,7 @@ public class NewPlayerBattleController : NewBaseCharacterController
 
     private bool breakEnabled = true;
 
-    private float groundFriction;
+    private float groundFriction = 0.8f;
 
     private bool _isCritical;
 

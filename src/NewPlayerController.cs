@@ -57,7 +57,7 @@ public class NewPlayerController : NewBaseCharacterController
 	private volatile bool atkInputEnabled = false;
 	private volatile bool atkInputNow = false;
 
-	private float groundFriction;
+	private float groundFriction = 0.8f;
 	private bool breakEnabled = true;
 
 	private bool _isCritical;

@@ -58,7 +58,7 @@ public class NewPlayerController_Book : NewBaseCharacterController {
     public int s4AttackDamage = 200;
 
     // 이동 약간 미끄러짐
-    private float groundFriction;
+    private float groundFriction = 0.8f;
     /// <summary>
     /// While true, FixedUpdateCharacter multiplies speedVx by groundFriction every step. ActionMove
     /// clears it while input is held and sets it again on release or when the direction turns.

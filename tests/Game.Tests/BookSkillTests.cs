@@ -63,6 +63,12 @@ public class BookSkillTests
         Assert.Equal("Player_Idle", State());
         Assert.Equal(last, LastShot());
 
+        // let go of the key, the player slides a little on before stopping
+        play.Run("key right", "wait 0.3", "key none");
+        float released = Player().transform.position.x;
+        play.Run("wait 0.5");
+        Assert.InRange(Player().transform.position.x - released, 0.5f, 1.5f);
+
         play.Run("tap ClickBackBtn", "wait 4");
         Assert.Equal("20_NewBook", play.Scene);
     }

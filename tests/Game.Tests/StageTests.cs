@@ -59,8 +59,14 @@ public class StageTests
         Assert.NotNull(Play.Object("Player01_01(Clone)"));
         Assert.NotNull(Play.Object("P_001"));
         Assert.Equal(new[] { "Enemy_Boss_01", "Enemy_E32" }, Enemies.Select(e => e.name).OrderBy(n => n));
+        Assert.Equal(new[] { 150, 80 }, Enemies.OrderBy(e => e.name).Select(e => e.GetComponent<NewEnemyMain>().enemyAttackNum3));   // monster_atk3
         Assert.Equal("1100 / 1100", Play.Label("PlayerHPLB"));
         Assert.Equal("500", Play.Label("StageRewardCnt[0]"));
+        // let go of the key, the player slides a little on before stopping
+        play.Run("key right", "wait 0.3", "key none");
+        float released = Play.Object("Player01_01(Clone)").transform.position.x;
+        play.Run("wait 0.5");
+        Assert.InRange(Play.Object("Player01_01(Clone)").transform.position.x - released, 0.5f, 1.5f);
         Fight(play);
         // every kill pays its monster's gold and exp (50 and 20, the boss 300 and 100): a boss in each of five waves,
         // the sixth falling to the boss-death sweep
