@@ -731,6 +731,7 @@ public class GMNewUnLimitStageRank : MonoBehaviour {
 			GameStart();
 		} else {
 			Debug.Log("DB 연결 오류 : " + _www.error);
+			AItemGoldMinus(-(_enterGold + _selectedLevelGold));
 			MessageLB.text = "[00002] 통신이 원활하지 않습니다\n다시 시도해 주세요";
 			MessageBoxPanel.SetActive(true);
 			LoadingPanel.SetActive(false);

@@ -31,6 +31,10 @@ public class ModesTests
 
     static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
+    // The live monsters' third attack, by name: the server's monster_atk3 of their rows.
+    static string ThirdAttacks => string.Join(" ", Engine.Objects.Where(o => o != null && o.activeInHierarchy && o.tag == "Enemy")
+        .Select(o => o.name + "=" + o.GetComponent<NewEnemyMain>().enemyAttackNum3).Distinct().OrderBy(n => n));
+
     static NewStageGM Stage => GameObject.FindGameObjectWithTag("GameController").GetComponent<NewStageGM>();
 
     // A person at the keys: walks toward the nearest monster and, once near, faces it and presses the skill whose
@@ -59,6 +63,7 @@ public class ModesTests
         play.Run("tap GotoStoryStageSelect", "wait 3", "tap 01_03 OnClick", "wait 3", "tap ClickPlay", "wait 3");
         Assert.Equal("102_StoryStage01_03", play.Scene);
         Assert.Equal(new[] { "Enemy_E32", "Enemy_C", "Enemy_Boss_01" }, Play.Object("EnemyObjs[0]").GetComponentsInChildren<NewEnemyController>().Select(e => e.name));
+        Assert.Equal("Enemy_Boss_01=120 Enemy_C=60 Enemy_E32=70", ThirdAttacks);
 
         Assert.Equal("StageResultPanel_Success", FightByHand(play, 400, "StageResultPanel_Success", "StageResultPanel_Fail"));
         Assert.True(NewStageGM._isBossDead);
@@ -80,6 +85,7 @@ public class ModesTests
         play.Run("tap GotoDailySelect", "wait 2", "tap ClickDayLevelBtn EasyTitle", "wait 3", "tap AItemClick AItem_04", "tap ClickPlay", "wait 3");
         Assert.Equal("302_DailyStage", play.Scene);
         Assert.EndsWith("쉬움 단계", Play.Label("UnLimitLevelLB"));
+        Assert.Equal("Enemy_Boss_01=130 Enemy_C=70 Enemy_E32=80", ThirdAttacks);
         Assert.Equal("DayResultPanel_Success", Until(play, 400, "DayResultPanel_Success", "DayResultPanel_Fail"));
         Assert.Equal("I_010", Play.Object("DayResultsImg_I").GetComponent<UISprite>().spriteName);
         Assert.Equal("3", Play.Label("DayResultsLB"));
@@ -103,6 +109,7 @@ public class ModesTests
         play.Run("tap GotoUnLimit", "wait 3", "tap ClickPlay", "tap HowLevelSelect_Click Level_1", "tap ClickLevelSelectAndGameStart", "wait 3");
         Assert.Equal("402_UnLimitStage", play.Scene);
         Assert.True(Play.Shown("UnLimitCharImg[0]") && Play.Shown("UnLimit_Map[0]"));
+        Assert.Equal("Enemy_C=60 Enemy_E32=70", ThirdAttacks);
         // each level's monsters come from the pool, by name; the score is the tower's gold: 100 at level 1
         int level = 1, score = 100;
         while (!Play.Shown("UnLimitResultPanel") && Time.time < 900)
@@ -131,6 +138,18 @@ public class ModesTests
 
         play.Run("tap ClickRePlay", "wait 3");
         Assert.Equal("401_UnLimitStageRank", play.Scene);
+    }
+
+    // A start whose gold the server didn't take gives the gold back, so starting again is charged once.
+    [Fact]
+    public void TowerStartThatTheServerFailsIsNotChargedTwice()
+    {
+        using var play = Home(new() { ["WFAN_MyGoldSave_U"] = null });
+        play.Run("tap GotoUnLimit", "wait 3", "tap ClickPlay", "tap HowLevelSelect_Click Level_1", "tap ClickLevelSelectAndGameStart", "wait 3");
+        Assert.Equal("100,000", Play.Label("GoldLB"));
+        play.Run("tap MessageBoxClose", "tap ClickLevelSelectAndGameStart", "wait 3");
+        Assert.Equal("401_UnLimitStageRank", play.Scene);
+        Assert.Equal(new[] { "5000", "5000" }, Sent("WFAN_MyGoldSave_U").Select(r => r.Split("minus_gold=")[1]));
     }
 
     // From the start to the duel: the lobby finds the opponent, start loads the duel's scene.

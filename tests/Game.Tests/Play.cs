@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the game from its start as the player does, against the server stand-in with the default replies
-// overlaid by the test's own, and captures what the player prints.
+// overlaid by the test's own (null: no reply), and captures what the player prints.
 public sealed class Play : IDisposable
 {
     readonly string _folder = Directory.CreateTempSubdirectory("game-test-").FullName;
@@ -22,7 +22,8 @@ public sealed class Play : IDisposable
         foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "stubs", "GameServer", "replies")))
             File.Copy(file, Path.Combine(repliesFolder, Path.GetFileName(file)));
         foreach (var reply in replies ?? new Dictionary<string, string>())
-            File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
+            if (reply.Value == null) File.Delete(Path.Combine(repliesFolder, reply.Key + ".json"));   // the server fails it
+            else File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
         Console.SetOut(_out);
         Engine.PlayerPrefsPath = Path.Combine(_folder, "prefs.txt");
         UnityEngine.Random.InitState(1);   // the same rolls every run
