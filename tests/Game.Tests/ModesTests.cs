@@ -32,7 +32,7 @@ public class ModesTests
     static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
     // The live monsters' third attack, by name: the server's monster_atk3 of their rows.
-    static string ThirdAttacks => string.Join(" ", Engine.Objects.Where(o => o != null && o.activeInHierarchy && o.tag == "Enemy")
+    static string ThirdAttacks => string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy")
         .Select(o => o.name + "=" + o.GetComponent<NewEnemyMain>().enemyAttackNum3).Distinct().OrderBy(n => n));
 
     static NewStageGM Stage => GameObject.FindGameObjectWithTag("GameController").GetComponent<NewStageGM>();

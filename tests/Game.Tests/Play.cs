@@ -22,8 +22,11 @@ public sealed class Play : IDisposable
         foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "stubs", "GameServer", "replies")))
             File.Copy(file, Path.Combine(repliesFolder, Path.GetFileName(file)));
         foreach (var reply in replies ?? new Dictionary<string, string>())
-            if (reply.Value == null) File.Delete(Path.Combine(repliesFolder, reply.Key + ".json"));   // the server fails it
-            else File.WriteAllText(Path.Combine(repliesFolder, reply.Key + ".json"), reply.Value);
+        {
+            string file = Path.Combine(repliesFolder, reply.Key + ".json");
+            if (reply.Value == null) File.Delete(file);   // the server fails it
+            else File.WriteAllText(file, reply.Value);
+        }
         Console.SetOut(_out);
         Engine.PlayerPrefsPath = Path.Combine(_folder, "prefs.txt");
         UnityEngine.Random.InitState(1);   // the same rolls every run
